@@ -1,0 +1,651 @@
+/*
+ * Sets up and tears down the stages of a bank robbery from shared class fields. Helper methods
+ * spawn police, vault trolleys and their map blips, and set up state that the rest of the class
+ * acts on. exit fades the player out of the bank, unloads the North Yankton map and its props, and
+ * after an alarm gives four stars and places a locked police car with two armed cops at the bank.
+ * The drilling and trolley setup methods only copy their target into fields and raise a flag, and
+ * clearall deletes everything tracked and resets the counters.
+ */
+using GTA;
+using GTA.Math;
+using GTA.Native;
+using System;
+using System.Collections.Generic;
+using System.Media;
+using System.Windows.Forms;
+
+namespace DepositBankHeists
+{ 
+    public partial class DepositBankHeists : Script
+    {
+        /// <summary>
+        /// Makes the ped held in tped stand its ground: flee attributes are cleared, combat
+        /// attribute 17 is set, and blocking non-temporary events stops it reacting to world events
+        /// on its own. It acts on whatever tped holds at the time, so call it right after the spawn
+        /// that set tped.
+        /// </summary>
+        private void blockflee()
+        {
+            Function.Call(Hash.SET_PED_FLEE_ATTRIBUTES, tped, 0, 0);
+            Function.Call(Hash.SET_PED_COMBAT_ATTRIBUTES, tped, 17, 1);
+
+            Function.Call(Hash.SET_PED_FLEE_ATTRIBUTES, tped, 0, 0);
+            Function.Call(Hash.SET_PED_COMBAT_ATTRIBUTES, tped, 17, 1);
+            Function.Call(Hash.SET_BLOCKING_OF_NON_TEMPORARY_EVENTS, tped, true);
+
+        }
+        /// <summary>
+        /// Picks a ped model name into tmh for a later spawn to read; the teller branch always
+        /// yields the business model, the other draws a customer model from a random index. A value
+        /// matching no case leaves tmh as it was.
+        /// </summary>
+        private void randomizemodeltype(bool teller)
+        {
+            if (teller)
+            {
+                switch (Function.Call<Int32>(Hash.GET_RANDOM_INT_IN_RANGE, 0, 3))
+                {
+                    case 0:
+                        tmh = "a_m_y_business_02";
+                        break;
+                    case 1:
+                        tmh = "a_m_y_business_02";
+                        break;
+                    case 2:
+                        tmh = "a_m_y_business_02";
+                        break;
+                    case 3:
+                        tmh = "a_m_y_business_02";
+                        break;
+                }
+
+            }
+
+            else
+            {
+                // Example: a roll of 4 puts "a_m_m_indian_01" in tmh.
+                switch (Function.Call<Int32>(Hash.GET_RANDOM_INT_IN_RANGE, 0, 8))
+                {
+                    case 0:
+                        tmh = "a_f_y_vinewood_01";
+                        break;
+                    case 1:
+                        tmh = "a_f_y_vinewood_03";
+                        break;
+                    case 2:
+                        tmh = "a_m_m_soucent_02";
+                        break;
+                    case 3:
+                        tmh = "a_f_y_vinewood_04";
+                        break;
+                    case 4:
+                        tmh = "a_m_m_indian_01";
+                        break;
+                    case 5:
+                        tmh = "a_m_m_bevhills_01";
+                        break;
+                    case 6:
+                        tmh = "a_m_m_bevhills_02";
+                        break;
+                    case 7:
+                        tmh = "a_m_m_eastsa_02";
+                        break;
+                    case 8:
+                        tmh = "a_m_y_genstreet_01";
+                        break;
+                    default:
+                        break;
+                }
+            }
+        }
+        /// <summary>
+        /// Sets up looting for one trolley: the prop, its blip, its content type ("Cash", "Gold" or
+        /// "Diamonds" as spawnvault names them) and the index are copied into shared fields, and
+        /// trolleylooting1active is raised. Nothing is animated here; lootcam is turned on and tl1i
+        /// starts at 20 for the code that reads these fields.
+        /// </summary>
+        private void createtrollylootingscene(Prop loot, Blip blip, String type, int indexnumber)
+        {
+            loottpos = loot.Position;
+            lindexnumber = indexnumber;
+            backingass2 = false;
+            lootcam = true;
+            vaultcontstring = type;
+            vaultt1prop = loot;
+            vaultt1blip = blip;
+            lindexphasenum = indexnumber;
+            trolleylooting1active = true;
+            tl1i = 20;
+        }
+        /// <summary>
+        /// Moves the player out of the bank: e 0 places them at frnt facing outhed1, e 1 at bck
+        /// facing outhed2, and any other value leaves the position unchanged. The screen fades out
+        /// before the move and back in after cleanup, so the teleport and map swap happen unseen.
+        /// The Wait calls block the calling script for at least 2 s.
+        /// </summary>
+        private void exit(int e)
+        {
+            fade(false, 1000);
+            // Waiting the full fade length makes sure the screen is black before the player is
+            // moved.
+            Wait(1000);
+            wnt = -1;
+            if (e == 0)
+            {
+                GTA.Game.Player.Character.Position = frnt;
+                GTA.Game.Player.Character.Heading = outhed1;
+
+            }
+            if (e == 1)
+            {
+                GTA.Game.Player.Character.Position = bck;
+                GTA.Game.Player.Character.Heading = outhed2;
+
+            }
+            // During a heist the current stage in hei is saved to heil before hei is reset to -1,
+            // so the value survives the exit; outside a heist only tii is reset.
+            if (heistactive)
+            {
+                heil = hei;
+                hei = -1;
+            }
+            else
+            {
+                tii = -1;
+            }
+            deleteswitch = -1;
+            Function.Call(Hash.CLEAR_TIMECYCLE_MODIFIER);
+            // uy marks that the North Yankton map pieces are loaded; each is removed by name, and
+            // the map flag is turned off further down.
+            if (uy)
+            {
+                Function.Call(Hash.REMOVE_IPL, "plg_01");
+                Function.Call(Hash.REMOVE_IPL, "prologue01");
+                Function.Call(Hash.REMOVE_IPL, "prologue01_lod");
+                Function.Call(Hash.REMOVE_IPL, "prologue01c");
+                Function.Call(Hash.REMOVE_IPL, "prologue01c_lod");
+                Function.Call(Hash.REMOVE_IPL, "prologue01d");
+                Function.Call(Hash.REMOVE_IPL, "prologue01d_lod");
+                Function.Call(Hash.REMOVE_IPL, "prologue01f");
+                Function.Call(Hash.REMOVE_IPL, "prologue01f_lod");
+                Function.Call(Hash.REMOVE_IPL, "prologue01g");
+                Function.Call(Hash.REMOVE_IPL, "prologue01h");
+                Function.Call(Hash.REMOVE_IPL, "prologue01h_lod");
+                Function.Call(Hash.REMOVE_IPL, "prologue01i");
+                Function.Call(Hash.REMOVE_IPL, "prologue01i_lod");
+                Function.Call(Hash.REMOVE_IPL, "prologue01j");
+                Function.Call(Hash.REMOVE_IPL, "prologue01j_lod");
+                Function.Call(Hash.REMOVE_IPL, "prologue01k");
+                Function.Call(Hash.REMOVE_IPL, "prologue01k_lod");
+                Function.Call(Hash.REMOVE_IPL, "prologue01z");
+                Function.Call(Hash.REMOVE_IPL, "prologue01z_lod");
+                Function.Call(Hash.REMOVE_IPL, "plg_02");
+                Function.Call(Hash.REMOVE_IPL, "prologue02");
+                Function.Call(Hash.REMOVE_IPL, "prologue02_lod");
+                Function.Call(Hash.REMOVE_IPL, "plg_03");
+                Function.Call(Hash.REMOVE_IPL, "prologue03");
+                Function.Call(Hash.REMOVE_IPL, "prologue03_lod");
+                Function.Call(Hash.REMOVE_IPL, "prologue03b");
+                Function.Call(Hash.REMOVE_IPL, "prologue03b_lod");
+                Function.Call(Hash.REMOVE_IPL, "prologue03_grv_dug");
+                Function.Call(Hash.REMOVE_IPL, "prologue03_grv_dug_lod");
+                Function.Call(Hash.REMOVE_IPL, "prologue03b");
+                Function.Call(Hash.REMOVE_IPL, "prologue0_grv_torch");
+                Function.Call(Hash.REMOVE_IPL, "plg_04");
+                Function.Call(Hash.REMOVE_IPL, "prologue04");
+                Function.Call(Hash.REMOVE_IPL, "prologue04_lod");
+                Function.Call(Hash.REMOVE_IPL, "prologue04b");
+                Function.Call(Hash.REMOVE_IPL, "prologue04b_lod");
+                Function.Call(Hash.REMOVE_IPL, "prologue04_cover");
+                Function.Call(Hash.REMOVE_IPL, "des_potree_end");
+                Function.Call(Hash.REMOVE_IPL, "des_potree_start");
+                Function.Call(Hash.REMOVE_IPL, "des_potree_start_lod");
+                Function.Call(Hash.REMOVE_IPL, "plg_05");
+                Function.Call(Hash.REMOVE_IPL, "prologue05");
+                Function.Call(Hash.REMOVE_IPL, "prologue05_lod");
+                Function.Call(Hash.REMOVE_IPL, "prologue05b");
+                Function.Call(Hash.REMOVE_IPL, "prologue05b_lod");
+                Function.Call(Hash.REMOVE_IPL, "plg_06");
+                Function.Call(Hash.REMOVE_IPL, "prologue06");
+                Function.Call(Hash.REMOVE_IPL, "prologue06_lod");
+                Function.Call(Hash.REMOVE_IPL, "prologue06b");
+                Function.Call(Hash.REMOVE_IPL, "prologue06b_lod");
+                Function.Call(Hash.REMOVE_IPL, "prologue06_int");
+                Function.Call(Hash.REMOVE_IPL, "prologue06_int_lod");
+                Function.Call(Hash.REMOVE_IPL, "prologue06_pannel");
+                Function.Call(Hash.REMOVE_IPL, "prologue06_pannel_lod");
+                Function.Call(Hash.REMOVE_IPL, "prologue_m2_door");
+                Function.Call(Hash.REMOVE_IPL, "prologue_m2_door_lod");
+                Function.Call(Hash.REMOVE_IPL, "plg_occl_00");
+                Function.Call(Hash.REMOVE_IPL, "prologue_occl");
+                Function.Call(Hash.REMOVE_IPL, "plg_rd");
+                Function.Call(Hash.REMOVE_IPL, "prologuerd");
+                Function.Call(Hash.REMOVE_IPL, "prologuerdb");
+                Function.Call(Hash.REMOVE_IPL, "prologuerd_lod");
+            }
+            // Only props that still exist are deleted; the list is then emptied so a later cleanup
+            // does not walk stale handles.
+            foreach (Prop p in proplist)
+            {
+                if (Function.Call<Boolean>(Hash.DOES_ENTITY_EXIST, p))
+                {
+                    p.Delete();
+                }
+            }
+            proplist.Clear();
+            Function.Call(Hash._SET_NORTH_YANKTON_MAP, false);
+            Wait(1000);
+            fade(true, 1000);
+            // bhacktime stamps the game time at the moment the player is back outside.
+            bhacktime = Game.GameTime;
+           
+            mai = 1;
+            // After an alarm the player leaves with police waiting: music starts, and the wanted
+            // level is set to 0 and then to 4 after 20 ms, so it ends at four stars whatever level
+            // was held inside.
+            if (alerted)
+            {
+                Function.Call(Hash.TRIGGER_MUSIC_EVENT, "GR_SELL_HILL_CLIMB_DELIVER_2");
+                GTA.Game.Player.WantedLevel = 0;
+                Wait(20);
+                GTA.Game.Player.WantedLevel = 4;
+                // A tveh within 10 units of one of the five bank-front points is deleted so it can
+                // be replaced below. A tveh elsewhere is kept, and then no new car is spawned,
+                // because the spawn block runs only when tveh does not exist.
+                if (Function.Call<Boolean>(Hash.DOES_ENTITY_EXIST, tveh))
+                {
+
+                    if (tveh.Position.DistanceTo(new GTA.Math.Vector3(-411.73f, 6111.49f, 31.41f)) < 10)
+                    {
+                        tveh.Delete();
+                    }
+                    if (tveh.Position.DistanceTo(new GTA.Math.Vector3(-1544.69f, -489.08f, 35.61f)) < 10)
+                    {
+                        tveh.Delete();
+                    }
+                    if (tveh.Position.DistanceTo(new GTA.Math.Vector3(401.19f, -794.63f, 29.14f)) < 10)
+                    {
+                        tveh.Delete();
+                    }
+                    if (tveh.Position.DistanceTo(new GTA.Math.Vector3(902.02f, -2242.06f, 30.35f)) < 10)
+                    {
+                        tveh.Delete();
+                    }
+                    if (tveh.Position.DistanceTo(new GTA.Math.Vector3(1665.62f, 4834.24f, 41.99f)) < 10)
+                    {
+                        tveh.Delete();
+                    }
+
+                }
+                if (!Function.Call<Boolean>(Hash.DOES_ENTITY_EXIST, tveh))
+                {
+                    // whib picks the spot and heading for the locked police2 car; the heading is
+                    // set on tveh right after each spawn, so the new car is expected there.
+                    // Example: whib 4 puts the car at (902.02, -2242.06, 30.35) facing 84.25.
+                    if (whib == 0)
+                    {
+                        spawnvehicle2("police2", new GTA.Math.Vector3(-411.73f, 6111.49f, 31.41f), new GTA.Math.Vector3(0, 0, 0), VehicleLockStatus.Locked);
+                        tveh.Heading = 312.49f;
+                    }
+                    if (whib == 1)
+                    {
+                        spawnvehicle2("police2", new GTA.Math.Vector3(-1544.69f, -489.08f, 35.61f), new GTA.Math.Vector3(0, 0, 0), VehicleLockStatus.Locked);
+                        tveh.Heading = 124f;
+                    }
+                    if (whib == 3)
+                    {
+                        spawnvehicle2("police2", new GTA.Math.Vector3(401.19f, -794.63f, 29.14f), new GTA.Math.Vector3(0, 0, 0), VehicleLockStatus.Locked);
+                        tveh.Heading = 176.92f;
+                    }
+                    if (whib == 4)
+                    {
+                        spawnvehicle2("police2", new GTA.Math.Vector3(902.02f, -2242.06f, 30.35f), new GTA.Math.Vector3(0, 0, 0), VehicleLockStatus.Locked);
+                        tveh.Heading = 84.25f;
+                    }
+                    if (whib == 5)
+                    {
+                        spawnvehicle2("police2", new GTA.Math.Vector3(1665.62f, 4834.24f, 41.99f), new GTA.Math.Vector3(0, 0, 0), VehicleLockStatus.Locked);
+                        tveh.Heading = 356;
+                    }
+                    if (whib != 2)
+                    {
+                        // Each cop is read back from tped and seated at once; the second spawn
+                        // replaces tped, so the driver must be seated before it runs.
+                        spawnpedtolist("s_m_y_cop_01", tveh.Position, 0, false, true, WeaponHash.Pistol, true);
+                        tped.SetIntoVehicle(tveh, VehicleSeat.Driver);
+                        spawnpedtolist("s_m_y_cop_01", tveh.Position, 0, false, true, WeaponHash.Pistol, true);
+                        tped.SetIntoVehicle(tveh, VehicleSeat.Passenger);
+
+                    }
+
+                }
+
+            }
+
+
+        }
+
+        /// <summary>
+        /// Starts the named music event and disables the wanted-level music so police music does
+        /// not replace it while stars are active; clearall turns that flag back off.
+        /// </summary>
+        private void music(String song)
+        {
+            Function.Call(Hash.TRIGGER_MUSIC_EVENT, song);
+
+            Function.Call(Hash.SET_AUDIO_FLAG, "WantedMusicDisabled", true);
+        }
+
+        /// <summary>
+        /// Sets up lockbox drilling for one box: prop, blip, drill pattern and animation index go
+        /// into shared fields, drillingboxesactive is raised, and lootingdisabled keeps other
+        /// looting off. Setting the rate of the synchronized scene in timerindexanim2 to 0 pauses
+        /// it. The audio banks, the drill stream and the three lockbox animation dictionaries are
+        /// only requested here and load in the background without being awaited. dbai starts at 10
+        /// and second2 at 3 for the drill steps.
+        /// </summary>
+        private void createdepositscene(Prop prop, Blip blip, string pattern, int animindexl)
+        {
+            depoblip = blip;
+            dindexphasenum = animindexl;
+            drillingboxesactive = true;
+            depobocprop2 = prop;
+            drillpatern = pattern;
+            Function.Call(Hash.SET_SYNCHRONIZED_SCENE_RATE, timerindexanim2, 0f);
+            second2 = 3;
+            lootingdisabled = true;
+            onlyonced = true;
+
+            Function.Call(Hash.REQUEST_SCRIPT_AUDIO_BANK, "DLC_MPHEIST\\HEIST_FLEECA_DRILL", false, -1);
+            Function.Call(Hash.REQUEST_SCRIPT_AUDIO_BANK, "DLC_MPHEIST\\HEIST_FLEECA_DRILL_2", false, -1);
+            Function.Call(Hash.REQUEST_SCRIPT_AUDIO_BANK, "dlc_heist3\\casino_heist_finale_general_01", 1);
+            Function.Call(Hash.LOAD_STREAM, "DRILL_POWER_UP", "casino_heist_finale_general_01");
+          
+            Function.Call(Hash.REQUEST_SCRIPT_AUDIO_BANK, "DLC_MPHEIST\\HEIST_FLEECA_DRILL", false, -1);
+            Function.Call(Hash.REQUEST_SCRIPT_AUDIO_BANK, "DLC_MPHEIST\\HEIST_FLEECA_DRILL", 1);
+            Function.Call(Hash.REQUEST_SCRIPT_AUDIO_BANK, "DLC_MPHEIST\\HEIST_FLEECA_DRILL", false, -1);
+            Function.Call(Hash.REQUEST_SCRIPT_AUDIO_BANK, "DLC_MPHEIST/HEIST_FLEECA_DRILL", 1);
+            demoncoren = 0;
+            Function.Call(Hash.REQUEST_ANIM_DICT, "anim_heist@hs3f@ig10_lockbox_drill@pattern_03@lockbox_01@male@");
+            Function.Call(Hash.REQUEST_ANIM_DICT, "anim_heist@hs3f@ig10_lockbox_drill@pattern_03@lockbox_02@male@");
+            Function.Call(Hash.REQUEST_ANIM_DICT, "anim_heist@hs3f@ig10_lockbox_drill@pattern_03@lockbox_03@male@");
+            Function.Call(Hash.REQUEST_SCRIPT_AUDIO_BANK, "casino_heist_finale_general_01", 0, -1);
+            dbai = 10;
+          
+
+        }
+        /// <summary>
+        /// Spawns two loot trolleys in the vault, with a blip for each. The settings are read in
+        /// the order Cash, Gold, Diamonds, Random, and each true setting overwrites the one before,
+        /// so Random wins whenever it is on. If none is true, the model and type fields keep their
+        /// earlier values. vmodel, vaultcontstring2 and ttype2 describe the first trolley, and
+        /// vmodel2, vaultcontstring3 and ttype3 the second.
+        /// </summary>
+        private void spawnvault()
+        {
+            vlspawned = true;
+
+            if (MyIni.Read("Vault Allways Cash", "Settings") == "True")
+            {
+                vmodel = "ch_prop_ch_cash_trolly_01c";
+                vmodel2 = "ch_prop_ch_cash_trolly_01c";
+                vaultcontstring2 = "Cash";
+                vaultcontstring3 = "Cash";
+                ttype2 = "Cash";
+                ttype3 = "Cash";
+            }
+            if (MyIni.Read("Vault Allways Gold", "Settings") == "True")
+            {
+                vmodel = "ch_prop_gold_trolly_01c";
+                vmodel2 = "ch_prop_gold_trolly_01c";
+                vaultcontstring3 = "Gold";
+                vaultcontstring2 = "Gold";
+                ttype3 = "Gold";
+                ttype2 = "Gold";
+            }
+            if (MyIni.Read("Vault Allways Diamonds", "Settings") == "True")
+            {
+                vmodel = "ch_prop_diamond_trolly_01c";
+                vmodel2 = "ch_prop_diamond_trolly_01c";
+                vaultcontstring2 = "Diamonds";
+                vaultcontstring3 = "Diamonds";
+                ttype2 = "Diamonds";
+                ttype3 = "Diamonds";
+            }
+            if (MyIni.Read("Vault Random", "Settings") == "True")
+            {
+                // Each trolley rolls separately: a value below 5 gives cash, 5 to 8 gold, and 9 or
+                // more diamonds. Example: rolls of 2 and 9 give a cash trolley and a diamond
+                // trolley.
+                Int32 forgla = Function.Call<Int32>(Hash.GET_RANDOM_INT_IN_RANGE, 0, 10);
+                if (forgla < 5)
+                {
+                    vmodel = "ch_prop_ch_cash_trolly_01c";
+                    vaultcontstring2 = "Cash";
+                    ttype2 = "Cash";
+                }
+                if (forgla > 4 && forgla < 9)
+                {
+                    vmodel = "ch_prop_gold_trolly_01c";
+                    vaultcontstring2 = "Gold";
+                    ttype2 = "Gold";
+                }
+                if (forgla > 8)
+                {
+                    vmodel = "ch_prop_diamond_trolly_01c";
+                    vaultcontstring2 = "Diamonds";
+                    ttype2 = "Diamonds";
+
+                }
+                forgla = Function.Call<Int32>(Hash.GET_RANDOM_INT_IN_RANGE, 0, 10);
+                if (forgla < 5)
+                {
+                    vmodel2 = "ch_prop_ch_cash_trolly_01c";
+                    vaultcontstring3 = "Cash";
+                    ttype3 = "Cash";
+                }
+                if (forgla > 4 && forgla < 9)
+                {
+                    vmodel2 = "ch_prop_gold_trolly_01c";
+                    vaultcontstring3 = "Gold";
+                    ttype3 = "Gold";
+                }
+                if (forgla > 8)
+                {
+                    vmodel2 = "ch_prop_diamond_trolly_01c";
+                    vaultcontstring3 = "Diamonds";
+                    ttype3 = "Diamonds";
+
+                }
+            }
+
+
+            // Both trolleys go into proplist2, which clearall deletes. Each prop is taken from
+            // temproprdr straight after its spawn call, so vlp1 pairs with vmodel and vlp2 with
+            // vmodel2.
+            spawnproptolistrdr(vmodel, new GTA.Math.Vector3(5301.267578f, -5189.495f, 82.552391f), new GTA.Math.Vector3(0, 0, 95.204f), true, true, proplist2, 0);
+            vlp1 = temproprdr;
+            spawnproptolistrdr(vmodel2, new GTA.Math.Vector3(5299.597168f, -5190.545f, 82.552391f), new GTA.Math.Vector3(0, 0, -13.3234f), true, true, proplist2, 0);
+            vlp2 = temproprdr;
+            // The blip sprite and colour follow the content type: 272 green for cash, 618 yellow
+            // for gold, 617 with colour 50 for diamonds. vl1b is read from objblip after these
+            // checks; if the type matches none of them, no blip is made and vl1b keeps whatever
+            // objblip already held.
+            if (vaultcontstring2 == "Cash")
+            {
+                spawnblip(vlp1.Position, vaultcontstring2, 272, BlipColor.Green, true, false, true, objblips2);
+            }
+            if (vaultcontstring2 == "Gold")
+            {
+                spawnblip(vlp1.Position, vaultcontstring2, 618, BlipColor.Yellow, true, false, true, objblips2);
+            }
+            if (vaultcontstring2 == "Diamonds")
+            {
+                spawnblip(vlp1.Position, vaultcontstring2, 617, (BlipColor)50, true, false, true, objblips2);
+            }
+            vl1b = objblip;
+            
+            if (vaultcontstring3 == "Cash")
+            {
+                spawnblip(vlp2.Position, vaultcontstring3, 272, BlipColor.Green, true, false, true, objblips2);
+            }
+            if (vaultcontstring3 == "Gold")
+            {
+                spawnblip(vlp2.Position, vaultcontstring3, 618, BlipColor.Yellow, true, false, true, objblips2);
+            }
+            if (vaultcontstring3 == "Diamonds")
+            {
+                spawnblip(vlp2.Position, vaultcontstring3, 617, (BlipColor)50, true, false, true, objblips2);
+            }
+            vl2b = objblip;
+        }
+        /// <summary>
+        /// Sets every living hostage to cower with duration -1, which keeps the task running until
+        /// another replaces it; deleted and dead peds are skipped.
+        /// </summary>
+        private void cower()
+        {
+            foreach (Ped p in hostagepeds)
+            {
+                if (Function.Call<Boolean>(Hash.DOES_ENTITY_EXIST, p))
+                {
+                    if (p.IsAlive)
+                    {
+                        p.Task.Cower(-1);
+
+                    }
+
+
+
+
+
+
+
+                }
+
+
+            }
+        }
+        /// <summary>
+        /// Starts the fixed alarm music and disables wanted music in the same way as music; alert
+        /// calls it.
+        /// </summary>
+        private void Playbop()
+        {
+            Function.Call(Hash.TRIGGER_MUSIC_EVENT, "GR_SELL_HILL_CLIMB_START");
+
+            Function.Call(Hash.SET_AUDIO_FLAG, "WantedMusicDisabled", true);
+
+
+        }
+        /// <summary>
+        /// Ends the run: tii, hei and wnt return to -1, mai returns to 1, heistactive and initb are
+        /// cleared, and wanted music is allowed again. Every tracked ped, blip and prop that still
+        /// exists is removed, the music is stopped, and all lists are emptied so the next run
+        /// starts with none.
+        /// </summary>
+        private void clearall()
+        {
+            tii = -1;
+            mai = 1;
+            heistactive = false;
+            hei = -1;
+
+
+
+            Function.Call(Hash.SET_AUDIO_FLAG, "WantedMusicDisabled", false);
+
+            wnt = -1;
+
+            initb = false;
+            // Existence is checked first because peds may already have been removed.
+            foreach (Ped p in interiorpeds)
+            {
+                if (Function.Call<Boolean>(Hash.DOES_ENTITY_EXIST, p))
+                {
+                    p.Delete();
+                }
+            }
+            foreach (Ped p in hostagepeds)
+            {
+                if (Function.Call<Boolean>(Hash.DOES_ENTITY_EXIST, p))
+                {
+                    p.Delete();
+                }
+            }
+            foreach (Ped p in pedlist)
+            {
+                if (Function.Call<Boolean>(Hash.DOES_ENTITY_EXIST, p))
+                {
+                    p.Delete();
+                }
+            }
+            foreach (Blip b in objblips)
+            {
+                if (Function.Call<Boolean>(Hash.DOES_BLIP_EXIST, b))
+                {
+                    b.Remove();
+                }
+            }
+            foreach (Prop p in proplist)
+            {
+                if (Function.Call<Boolean>(Hash.DOES_ENTITY_EXIST, p))
+                {
+                    p.Delete();
+                }
+
+
+            }
+            proplist.Clear();
+            foreach (Prop p in proplist2)
+            {
+                if (Function.Call<Boolean>(Hash.DOES_ENTITY_EXIST, p))
+                {
+                    p.Delete();
+                }
+
+
+            }
+            proplist2.Clear();
+            Function.Call(Hash.TRIGGER_MUSIC_EVENT, "HEI4_FIN_STOP_MUSIC");
+            interiorpeds.Clear();
+            hostagepeds.Clear();
+            pedlist.Clear();
+            objblips.Clear();
+            objblips2.Clear();
+            proplist.Clear();
+            proplist2.Clear();
+        }
+
+        /// <summary>
+        /// Raises the alarm: heistactive and alerted are set, which makes exit call police; tii
+        /// returns to 0 and ofped is set to fight its hated targets. ofped must already be
+        /// assigned, or the Task access throws.
+        /// </summary>
+        private void alert()
+        {
+            heistactive = true;
+            alerted = true;
+            tii = 0;
+            tii = 0;
+
+            GTA.UI.Notify("Bank alerted.");
+            ofped.Task.FightAgainstHatedTargets(88889);
+            Playbop();
+
+        }
+        /// <summary>
+        /// Starts the CCTV grace period: camalerted is set and camtime stamps the current game
+        /// time, so later Game.GameTime values can be measured against it. The help text tells the
+        /// player to eliminate the guard within that delay.
+        /// </summary>
+        private void camalert()
+        {
+            GTA.UI.Notify("Camera alerted.");
+            GTA.UI.ShowHelpMessage("There is a small delay on the CCTV footage. Eliminate the security guard before he notices you.", 9000);
+            camalerted = true;
+
+            camtime = Game.GameTime;
+        }
+    }
+}

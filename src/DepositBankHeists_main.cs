@@ -1,0 +1,648 @@
+using System;
+using System.Collections.Generic;
+using System.Runtime.ConstrainedExecution;
+using GTA;
+using GTA.Native;
+using GTA.Math;
+using System.Windows.Forms;
+using System.Media;
+using System.Drawing;
+
+
+
+
+
+namespace DepositBankHeists
+{
+    public partial class DepositBankHeists : Script
+
+    {
+        public DepositBankHeists()
+        {
+            Tick += onTick;
+            Aborted += OnShutdown;
+
+        }
+
+
+
+        void OnShutdown(object sender, EventArgs e)
+        {
+
+            {
+                foreach (Blip i in objblips2)
+                {
+                    if (Function.Call<bool>(Hash.DOES_BLIP_EXIST, i))
+                    {
+                        i.Remove();
+                    }
+
+
+
+                }
+                objblips2.Clear();
+
+                foreach (Prop i in permlist)
+                {
+                    if (Function.Call<bool>(Hash.DOES_ENTITY_EXIST, i))
+                    {
+                        i.Delete();
+                    }
+
+
+
+                }
+                permlist.Clear();
+
+              
+
+
+                clearall();
+
+
+
+
+
+
+
+
+            }
+
+
+
+
+
+
+
+
+
+
+
+
+        }
+    
+
+
+
+
+
+        int _cis = Function.Call<int>((Hash)0xD53343AA4FB7DD28, 0, 2);
+
+
+
+
+
+
+
+
+
+
+
+
+
+
+
+
+
+
+
+
+
+        bool dharman = true;
+        bool alreadydoe = false;
+
+
+
+        bool fucker = true;
+
+        int taai2 = -1;
+        bool bruhallow = true;
+        bool afetblaahahaha = true;
+        bool depo1done = false;
+        bool oncetroll = true;
+
+
+
+
+
+        bool lootingdisabled = false;
+        int returnint = 0;
+        bool daw = false;
+
+        bool key3agg = false;
+
+
+
+        int second2;
+
+
+
+
+        bool isspeaking = false;
+        int returntrollint = 0;
+
+        bool da;
+
+        bool pridebool = false;
+
+        int helpttext = -1;
+
+        bool gashurt = false;
+
+
+        List<int> lindexlist = new List<int>();
+        List<int> lindexphaselist2 = new List<int>();
+
+        List<int> lindexphaselist = new List<int>();
+        int hackeight = 5;
+        int hackseven = 7;
+        int hacksix = 6;
+
+
+        int hackfive = 3;
+        int mouthtimer;
+        int hackfour = 2;
+
+        int hackthree = 0;
+
+
+
+        bool delc = false;
+
+        int hacktwo = 4;
+
+
+
+
+
+
+
+        Color cayogreen = Color.LawnGreen;
+        int hackone = 1;
+
+
+        bool cam1;
+        bool cam2;
+        bool cam3;
+        bool cam4;
+        bool cam5;
+        bool cam6;
+        bool cam7;
+        int tem3;
+
+
+
+        int whib;
+        float spriteXselect = 0.326f;
+
+
+        bool haskeys;
+
+
+        Prop key1;
+        Prop key2;
+
+
+
+
+
+        List<int> dindexlist = new List<int>();
+
+        float spriteYselect = 0.358f;
+        bool cashtrollyanimt2active = true;
+        bool lootcam = false;
+
+        SoundPlayer soundPlayer;
+
+        int cashanimttrolly2index = -1;
+        string vmodel2;
+        string vmodel;
+        bool backingasstr1 = false;
+        string cayos1 = "fingerprint_hacking_minigame_fingerprints_01_slice_02";
+
+        string cayos2 = "fingerprint_hacking_minigame_fingerprints_01_slice_05";
+        string cayos3 = "fingerprint_hacking_minigame_fingerprints_01_slice_01";
+        int dbai = -1;
+
+        string cayos4 = "fingerprint_hacking_minigame_fingerprints_01_slice_03";
+        string cayos5 = "fingerprint_hacking_minigame_fingerprints_01_slice_04";
+        string cayos6 = "fingerprint_hacking_minigame_fingerprints_01_slice_07";
+        bool discams = true;
+
+        string cayos7 = "fingerprint_hacking_minigame_fingerprints_01_slice_08";
+        bool cockactive = false;
+        string cayos8 = "fingerprint_hacking_minigame_fingerprints_01_slice_06";
+        int lindexnumber;
+
+        Ped ofped;
+
+        float outhed1;
+        float outhed2;
+
+
+        int heil;
+
+        int tl1i = -1;
+        int preloadcashtrollyp2;
+        GTA.Math.Vector3 loottpos;
+        string vaultcontstring;
+        bool twostageanim = false;
+
+        int camtime;
+        int saindex;
+        Prop paep;
+        Ped c1;
+
+
+
+        Ped c2;
+        Ped c3;
+        Ped c4;
+        int totaltimechecker;
+        Prop vaultt1prop;
+
+        int istime;
+        GTA.Math.Vector3 sapos;
+        int saindex2;
+
+        bool cleartasks;
+
+        bool cam9;
+        bool usped = false;
+        Blip cam9b;
+
+        Blip cam8b;
+        GTA.Math.Vector3 sarot;
+
+        int simpleanim = -1;
+        string animindexi;
+        string panimi;
+        string proanimi;
+        string proanimi2;
+
+        Prop temprop;
+        bool delsimpphone;
+
+        float rotterm;
+        int millinttake;
+        string colorcash;
+        bool pae = false;
+        int totalchecker;
+
+
+        Ped sped;
+
+
+        Prop lapt;
+        bool use2 = false;
+        string panimi2;
+        int playergrabcashREALtrollyt1;
+
+
+        bool dualanim = true;
+
+
+        float tablerangefloat2 = 0.45f;
+        int lindexphasenum;
+
+        string cashorgoldanimtable22;
+        int gateshotcount2;
+
+
+        bool firstanimationforcayodone = false;
+
+        int gateshotcount3;
+
+
+        bool twopr = false;
+        float bagrangefloat2 = 0.4f;
+
+        int playergrabcashtrollyt2;
+        int cashanimt1int;
+
+        bool cashnuts = false;
+
+
+        Prop handcashprop;
+
+        Prop keycardpanelprop;
+        GTA.Math.Vector3 upperpanel;
+
+
+        bool key1agg = false;
+
+        int playergrabcasht1;
+        string cashorgoldanimtable21;
+
+
+        Blip crateb;
+
+
+
+
+        int pr2;
+        Prop laptopprop;
+        Prop depobocprop2;
+
+
+        Blip cashtable1blip2;
+
+
+        int takeint;
+        bool trolleylooting1active = true;
+
+        int take100int;
+
+        GTA.UIText testText;
+
+
+
+
+
+        bool animover;
+
+        bool backingass2 = false;
+        int saindex3;
+
+        Ped tellerped;
+
+                                        int deleteswitch = -1;
+
+
+
+        string textlooting;
+
+        Prop bagprop;
+        int demoncoren;
+
+
+
+        int lastpropindex;
+
+
+
+        bool speakthatshit = false;
+        bool drillingboxesactive = true;
+
+
+        int cashanimt1index2 = -1;
+
+
+
+        int displaytextcashindex = -1;
+
+
+
+
+
+
+        bool case20ofdisplay;
+
+
+
+        GTA.UIText cashmenu;
+        int removestufftimer;
+
+
+
+        GTA.Native.WeaponHash gun;
+
+        Prop cashprop2;
+
+
+
+
+        int playerentercasht1;
+
+        int totaltake;
+        int lootcollected;
+        Blip termb;
+
+        List<GTA.Prop> permlist = new List<GTA.Prop>();
+
+
+
+
+
+
+
+
+        Prop sideloot;
+
+        Prop blp1;
+        Prop blp2;
+
+        Prop vlp1;
+        Prop vlp2;
+
+
+        List<Ped> coppeds = new List<Ped>();
+
+
+
+
+
+
+
+        int playerexitcasht1;
+
+
+
+        List<GTA.Prop> proplist = new List<GTA.Prop>();
+        List<GTA.Prop> proplist2 = new List<GTA.Prop>();
+
+
+        List<Prop> attatchlist = new List<Prop>();
+
+        List<Blip> objblips = new List<Blip>();
+        List<Blip> objblips2 = new List<Blip>();
+        List<GTA.Ped> pedlist = new List<GTA.Ped>();
+
+
+        Prop cashprop1;
+
+        int coptimer;
+        bool vdoorop;
+        string cmod;
+
+        bool nextnocollision = false;
+
+
+
+
+
+
+
+
+        Vehicle tveh;
+
+        Ped tped;
+        List<GTA.Vehicle> vehlist = new List<GTA.Vehicle>();
+        Prop temproprdr;
+
+
+
+        List<Ped> hostagepeds = new List<Ped>();
+        bool isnz;
+
+        List<GTA.Vehicle> vehlist2 = new List<GTA.Vehicle>();
+
+
+
+        Vehicle tveh2;
+
+
+
+
+        bool deco = false;
+        bool copsin = false;
+        int mai = 0;
+
+        int ccsai = -1;
+
+        int cashtablelooting1index2 = -1;
+        int tii = -1;
+        bool deb = false;
+        int bdai = -1;
+
+
+
+
+        List<Ped> interiorpeds = new List<Ped>();
+
+
+
+        bool alerted = false;
+
+
+        int gateshotcount = 0;
+
+
+
+
+
+        bool initb = false;
+        bool heistactive = false;
+        int hei = -1;
+        bool opd = false;
+
+
+
+        bool sidelooted = false;
+        bool bhacked = false;
+        int nwoti = 0;
+        bool gerome;
+        Prop drillmodelprop;
+        int avicci;
+
+
+
+        string vaultcontstring2;
+        string vaultcontstring3;
+
+
+
+        Blip cam1b;
+        Blip cam2b;
+        Blip cam3b;
+        Blip cam4b;
+
+
+        Blip cam5b;
+        Blip cam6b;
+        Blip cam7b;
+
+
+        int randomcashammount;
+
+
+
+        Ped allahd2;
+
+
+        Prop termp;
+
+
+        bool camalerted;
+        string drillpatern;
+        int randreward;
+        bool onlyonced;
+
+
+
+        Prop lootbagprop;
+
+
+
+        bool onwdri;
+        int allahsidc;
+        int adsafsdfs;
+        bool inc;
+        IniFile MyIni = new IniFile("scripts\\DepositBankHeists.ini");
+        Blip depoblip;
+        Prop handcashpropasd;
+        int animationindexint;
+        int grindsoundint;
+        Prop drillproploq;
+
+        bool timeranimationactive2;
+        int drilltimer;
+        int drillingintthings;
+        string ttype2;
+        string ttype3;
+        Blip vaultt1blip;
+        int playerentercashtrollyp2;
+        float cashspeedfloat;
+        int dindexphasenum;
+        int timerindexanim2;
+
+        Blip objblip;
+        Blip cokeb;
+        Blip cashb;
+        bool enw;
+        int wept;
+        bool cam8;
+        string tmh;
+        Prop coke;
+        Prop cash;
+        Prop crate;
+        bool upstolen;
+        Blip termoutb;
+        Prop g1;
+        Prop g2;
+        Prop g3;
+        bool g1f;
+        bool g2f;
+        bool g3f;
+        bool vlooted;
+        bool b1l;
+        bool b2l;
+        string sidemodel;
+        int wnt;
+        int loc;
+        GTA.Math.Vector3 frnt;
+        GTA.Math.Vector3 bck;
+        int timepeds;
+        bool bof;
+        bool uy;
+        Prop rootprop;
+        Prop vdoor;
+        bool v1l;
+        bool v2l;
+        Blip sideb;
+        Blip vl1b;
+        Blip vl2b;
+        Blip bl1b;
+        Blip bl2b;
+        bool vlspawned;
+        string bmodel;
+        int playergrabcashREALtrollyt2;
+        int playerexittrollycasht2;
+        string grabbers;
+        bool cowering;
+        bool tellopening;
+        int bhacktime;
+        Vehicle pchop;
+        int ntime;
+    }
+}
