@@ -35,6 +35,95 @@ namespace DepositBankHeists
 
         }
         /// <summary>
+        /// Spawns a prop of the model at pos with rotation rot, frozen and with collision as the
+        /// flags say, adds it to list and leaves it in temproprdr. A model that is not in the game
+        /// spawns nothing and leaves temproprdr as it was.
+        /// </summary>
+        private void spawnproptolistrdr(string model, Vector3 pos, Vector3 rot, bool frozen, bool collision, List<Prop> list, int x)
+        {
+            Model pmodel = new Model(model);
+            pmodel.Request(10000);
+            if (pmodel.IsValid && pmodel.IsInCdImage)
+            {
+                while (!pmodel.IsLoaded)
+                    Wait(50);
+                Prop prop = World.CreateProp(pmodel, pos, rot, false, false);
+                prop.FreezePosition = frozen;
+                prop.HasCollision = collision;
+                list.Add(prop);
+                temproprdr = prop;
+            }
+        }
+        /// <summary>
+        /// Spawns a frozen prop attached to root at offset and rotation rot; it goes into proplist
+        /// like the other props of the bank.
+        /// </summary>
+        private void spawnattatchedprop(string model, Vector3 offset, Vector3 rot, Prop root)
+        {
+            spawnproptolistrdr(model, root.Position, rot, true, true, proplist, 0);
+            temproprdr.AttachTo(root, 0, offset, rot);
+        }
+        /// <summary>
+        /// Spawns a ped into pedlist, and into hostagepeds when hostage; armed gives it the weapon
+        /// and cop makes it a cop. The ped is left in tped.
+        /// </summary>
+        private void spawnpedtolist(string model, Vector3 pos, float heading, bool hostage, bool armed, WeaponHash weapon, bool cop)
+        {
+            Model pmodel = new Model(model);
+            pmodel.Request(10000);
+            tped = World.CreatePed(pmodel, pos, heading);
+            pedlist.Add(tped);
+            if (hostage)
+            {
+                hostagepeds.Add(tped);
+            }
+            if (armed)
+            {
+                tped.Weapons.Give(weapon, 999, true, true);
+            }
+            if (cop)
+            {
+                Function.Call(Hash.SET_PED_AS_COP, tped, true);
+            }
+        }
+        /// <summary>
+        /// Creates a map blip with the given settings, adds it to list and leaves it in objblip.
+        /// </summary>
+        private void spawnblip(Vector3 pos, string name, int sprite, BlipColor color, bool shortrange, bool route, bool x, List<Blip> list)
+        {
+            objblip = World.CreateBlip(pos);
+            objblip.Sprite = (BlipSprite)sprite;
+            objblip.Color = color;
+            objblip.Name = name;
+            objblip.IsShortRange = shortrange;
+            objblip.ShowRoute = route;
+            list.Add(objblip);
+        }
+        /// <summary>
+        /// Spawns a vehicle at pos with rotation rot and the lock status, and leaves it in tveh.
+        /// </summary>
+        private void spawnvehicle2(string model, Vector3 pos, Vector3 rot, VehicleLockStatus lockstatus)
+        {
+            Model vm = new Model(model);
+            vm.Request(10000);
+            tveh = World.CreateVehicle(vm, pos, rot.Z);
+            tveh.Rotation = rot;
+            tveh.LockStatus = lockstatus;
+        }
+        /// <summary>
+        /// True when the player, within 1.5 m of pos, presses the context key; the help text tells
+        /// what the key does there.
+        /// </summary>
+        private bool interact(Vector3 pos, string what)
+        {
+            if (Game.Player.Character.Position.DistanceTo(pos) > 1.5f)
+            {
+                return false;
+            }
+            GTA.UI.ShowHelpMessage("Press ~INPUT_CONTEXT~ to " + what + ".", 1);
+            return Game.IsControlJustPressed(2, GTA.Control.Context);
+        }
+        /// <summary>
         /// Picks a ped model name into tmh for a later spawn to read; the teller branch always
         /// yields the business model, the other draws a customer model from a random index. A value
         /// matching no case leaves tmh as it was.

@@ -86,6 +86,59 @@ namespace DepositBankHeists
 
 
 
+        void onTick(object sender, EventArgs e)
+        {
+            Ped player = Game.Player.Character;
+            bool busy = tii == 1 || tl1i != -1 || dbai != -1 || simpleanim != -1;
+            if (mai == 0)
+            {
+                clear();
+            }
+            if (mai == 1)
+            {
+                // The six banks' front and back doors; a new entry waits 5 s after the last exit.
+                for (int i = 0; i < 6 && mai == 1 && Game.GameTime - bhacktime > 5000; i++)
+                {
+                    bof = interact(bcks[i], "enter the bank by the back door");
+                    if (bof || interact(frnts[i], "enter the bank"))
+                    {
+                        fade(false, 1000);
+                        Wait(1000);
+                        spawnbank(i);
+                        uy = true;
+                        player.Position = bof ? new Vector3(5318.0f, -5187.0f, 83.52f) : new Vector3(5313.0f, -5216.0f, 83.52f);
+                        mai = 2;
+                        fade(true, 1000);
+                        if (bof)
+                        {
+                            music("HEI4_FIN_SUSPENSE_LOW");
+                        }
+                    }
+                }
+            }
+            else if (mai == 2)
+            {
+                int door = -1;
+                if (!busy && interact(new Vector3(5313.0f, -5216.0f, 83.52f), "leave the bank"))
+                {
+                    door = 0;
+                }
+                if (!busy && interact(new Vector3(5318.0f, -5187.0f, 83.52f), "leave by the back door"))
+                {
+                    door = 1;
+                }
+                if (door != -1)
+                {
+                    exit(door);
+                    // A customer's visit leaves nothing behind; a heist keeps the bank's state.
+                    if (!heistactive)
+                    {
+                        clearall();
+                    }
+                }
+            }
+        }
+
         int _cis = Function.Call<int>((Hash)0xD53343AA4FB7DD28, 0, 2);
 
 
@@ -644,5 +697,7 @@ namespace DepositBankHeists
         int bhacktime;
         Vehicle pchop;
         int ntime;
+        GTA.Math.Vector3[] frnts = { new GTA.Math.Vector3(-405.39f, 6150.61f, 31.68f), new GTA.Math.Vector3(-1570.72f, -481.76f, 35.82f), new GTA.Math.Vector3(386.84f, -988.51f, 29.42f), new GTA.Math.Vector3(393.44f, -782.41f, 29.29f), new GTA.Math.Vector3(882.12f, -2257.8f, 32.46f), new GTA.Math.Vector3(1683.04f, 4855.31f, 42.06f) };
+        GTA.Math.Vector3[] bcks = { new GTA.Math.Vector3(-428.19f, 6162.12f, 31.68f), new GTA.Math.Vector3(-1557.77f, -470.13f, 35.82f), new GTA.Math.Vector3(350.32f, -995.1f, 29.42f), new GTA.Math.Vector3(370.21f, -771.76f, 29.28f), new GTA.Math.Vector3(860.1f, -2273.51f, 30.55f), new GTA.Math.Vector3(1701.61f, 4856.76f, 42.03f) };
     }
 }
