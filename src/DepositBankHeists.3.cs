@@ -124,6 +124,27 @@ namespace DepositBankHeists
             return Game.IsControlJustPressed(2, GTA.Control.Context);
         }
         /// <summary>
+        /// One security camera at pos while active: a bullet within 1 m destroys it (its blip, if
+        /// any, is removed), and the player within 4 m of it starts the CCTV delay. Returns whether
+        /// the camera is still active.
+        /// </summary>
+        private bool camcheck(bool active, Blip b, Vector3 pos)
+        {
+            if (active && Function.Call<bool>(Hash.HAS_BULLET_IMPACTED_IN_AREA, pos.X, pos.Y, pos.Z, 1f, true, true))
+            {
+                if (b != null)
+                {
+                    b.Remove();
+                }
+                return false;
+            }
+            if (active && !camalerted && Game.Player.Character.Position.DistanceTo(pos) < 4f)
+            {
+                camalert();
+            }
+            return active;
+        }
+        /// <summary>
         /// Picks a ped model name into tmh for a later spawn to read; the teller branch always
         /// yields the business model, the other draws a customer model from a random index. A value
         /// matching no case leaves tmh as it was.

@@ -115,6 +115,13 @@ namespace DepositBankHeists
                         }
                     }
                 }
+                // The escape: far from the bank's doors and with no wanted level, the take is paid.
+                if (mai == 1 && heistactive && player.Position.DistanceTo(frnt) > 100f && player.Position.DistanceTo(bck) > 100f && Game.Player.WantedLevel == 0)
+                {
+                    Game.Player.Money += totaltake;
+                    GTA.UI.Notify("You got away with $" + totaltake + ".");
+                    clearall();
+                }
             }
             else if (mai == 2)
             {
@@ -134,6 +141,44 @@ namespace DepositBankHeists
                     if (!heistactive)
                     {
                         clearall();
+                    }
+                    return;
+                }
+                if (heistactive)
+                {
+                    if (cashmenu == null)
+                    {
+                        cashmenu = new GTA.UIText("", new Point(20, 20), 0.5f);
+                    }
+                    cashmenu.Caption = "Take: $" + totaltake;
+                    cashmenu.Draw();
+                }
+                // A customer who opens fire starts a loud robbery.
+                if (tii == -1 && player.IsShooting)
+                {
+                    alert();
+                    cower();
+                }
+                if (tii == 0)
+                {
+                    // The cameras stand where spawnbank puts their blips; they matter only while the
+                    // guard lives and nothing is alerted yet.
+                    if (!alerted && ofped.IsAlive)
+                    {
+                        cam1 = camcheck(cam1, cam1b, new Vector3(5315.504f, -5182.486f, 85.6961f));
+                        cam2 = camcheck(cam2, cam2b, new Vector3(5292.9546f, -5178.317f, 85.6961f));
+                        cam3 = camcheck(cam3, cam3b, new Vector3(5294.45f, -5188.74f, 85.6961f));
+                        cam4 = camcheck(cam4, cam4b, new Vector3(5307.91f, -5198.1f, 85.6961f));
+                        cam5 = camcheck(cam5, cam5b, new Vector3(5310.253f, -5199.993f, 85.6961f));
+                        cam6 = camcheck(cam6, cam6b, new Vector3(5305.8315f, -5205.1924f, 85.6961f));
+                        cam7 = camcheck(cam7, cam7b, new Vector3(5306.0835f, -5214.038f, 85.6961f));
+                        cam8 = camcheck(cam8, cam8b, new Vector3(5305.9717f, -5208.982f, 85.6961f));
+                        cam9 = camcheck(cam9, cam9b, new Vector3(5293.6294f, -5194.654f, 85.6961f));
+                        if (camalerted && Game.GameTime - camtime > 10000)
+                        {
+                            alert();
+                            cower();
+                        }
                     }
                 }
             }
