@@ -145,6 +145,32 @@ namespace DepositBankHeists
             return active;
         }
         /// <summary>
+        /// One gate while locked: each bullet within 1 m counts in shots, and three of them, or the
+        /// keys turned in it, unlock it (the gate is unfrozen). Returns whether it is still locked.
+        /// </summary>
+        private bool gate(Prop g, bool locked, ref int shots, bool busy)
+        {
+            if (!locked)
+            {
+                return false;
+            }
+            if (Function.Call<bool>(Hash.HAS_BULLET_IMPACTED_IN_AREA, g.Position.X, g.Position.Y, g.Position.Z, 1f, true, true))
+            {
+                shots++;
+            }
+            bool key = haskeys && !busy && interact(g.Position, "unlock the gate");
+            if (key)
+            {
+                Function.Call(Hash.TASK_PLAY_ANIM, Game.Player.Character, "anim@scripted@heist@ig13_jailor_key_turn@male@", "action", 8f, -8f, -1, 0, 0f, false, false, false);
+            }
+            if (shots < 3 && !key)
+            {
+                return true;
+            }
+            g.FreezePosition = false;
+            return false;
+        }
+        /// <summary>
         /// Picks a ped model name into tmh for a later spawn to read; the teller branch always
         /// yields the business model, the other draws a customer model from a random index. A value
         /// matching no case leaves tmh as it was.

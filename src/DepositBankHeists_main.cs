@@ -180,6 +180,17 @@ namespace DepositBankHeists
                             cower();
                         }
                     }
+                    foreach (Prop k in new[] { key1, key2 })
+                    {
+                        if (!busy && Function.Call<bool>(Hash.DOES_ENTITY_EXIST, k) && interact(k.Position, "take the keys"))
+                        {
+                            k.Delete();
+                            haskeys = true;
+                        }
+                    }
+                    g1f = gate(g1, g1f, ref gateshotcount, busy);
+                    g2f = gate(g2, g2f, ref gateshotcount2, busy);
+                    g3f = gate(g3, g3f, ref gateshotcount3, busy);
                 }
             }
         }
