@@ -171,6 +171,81 @@ namespace DepositBankHeists
             return false;
         }
         /// <summary>
+        /// One frame of the fingerprint puzzle. Slot k (0 to 7; two columns, four rows) holds piece
+        /// k of hackone..hackeight and shows sprite k of cayos1..cayos8. The frontend arrows move
+        /// the cursor, FrontendAccept picks a slot and a second FrontendAccept swaps the pieces and
+        /// sprites of the two slots (hackselect holds the first), and FrontendCancel leaves. When
+        /// every slot holds its own piece the vault door opens and the trolleys are spawned.
+        /// </summary>
+        private void hack()
+        {
+            int[] pieces = { hackone, hacktwo, hackthree, hackfour, hackfive, hacksix, hackseven, hackeight };
+            string[] sprites = { cayos1, cayos2, cayos3, cayos4, cayos5, cayos6, cayos7, cayos8 };
+            int col = (int)Math.Round((spriteXselect - 0.326f) / 0.1f);
+            int row = (int)Math.Round((spriteYselect - 0.358f) / 0.1f);
+            if (Game.IsControlJustPressed(2, GTA.Control.FrontendLeft) && col > 0) col--;
+            if (Game.IsControlJustPressed(2, GTA.Control.FrontendRight) && col < 1) col++;
+            if (Game.IsControlJustPressed(2, GTA.Control.FrontendUp) && row > 0) row--;
+            if (Game.IsControlJustPressed(2, GTA.Control.FrontendDown) && row < 3) row++;
+            spriteXselect = 0.326f + 0.1f * col;
+            spriteYselect = 0.358f + 0.1f * row;
+            if (Game.IsControlJustPressed(2, GTA.Control.FrontendAccept))
+            {
+                int slot = row * 2 + col;
+                if (hackselect == -1)
+                {
+                    hackselect = slot;
+                }
+                else
+                {
+                    int piece = pieces[slot];
+                    pieces[slot] = pieces[hackselect];
+                    pieces[hackselect] = piece;
+                    string sprite = sprites[slot];
+                    sprites[slot] = sprites[hackselect];
+                    sprites[hackselect] = sprite;
+                    hackselect = -1;
+                    hackone = pieces[0];
+                    hacktwo = pieces[1];
+                    hackthree = pieces[2];
+                    hackfour = pieces[3];
+                    hackfive = pieces[4];
+                    hacksix = pieces[5];
+                    hackseven = pieces[6];
+                    hackeight = pieces[7];
+                    cayos1 = sprites[0];
+                    cayos2 = sprites[1];
+                    cayos3 = sprites[2];
+                    cayos4 = sprites[3];
+                    cayos5 = sprites[4];
+                    cayos6 = sprites[5];
+                    cayos7 = sprites[6];
+                    cayos8 = sprites[7];
+                }
+            }
+            bool solved = true;
+            for (int k = 0; k < 8; k++)
+            {
+                Function.Call(Hash.DRAW_SPRITE, "mphackinggame", sprites[k], 0.326f + 0.1f * (k % 2), 0.358f + 0.1f * (k / 2), 0.1f, 0.1f, 0f, 255, 255, 255, 255);
+                solved = solved && pieces[k] == k;
+            }
+            Function.Call(Hash.DRAW_RECT, spriteXselect, spriteYselect, 0.1f, 0.1f, (int)cayogreen.R, (int)cayogreen.G, (int)cayogreen.B, 120);
+            if (Game.IsControlJustPressed(2, GTA.Control.FrontendCancel))
+            {
+                hackselect = -1;
+                tii = 0;
+            }
+            else if (solved)
+            {
+                bhacked = true;
+                vdoorop = true;
+                termb.Remove();
+                vdoor.Rotation = new Vector3(0f, 0f, 118.7139f);
+                spawnvault();
+                tii = 0;
+            }
+        }
+        /// <summary>
         /// Picks a ped model name into tmh for a later spawn to read; the teller branch always
         /// yields the business model, the other draws a customer model from a random index. A value
         /// matching no case leaves tmh as it was.

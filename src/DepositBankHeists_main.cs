@@ -191,6 +191,15 @@ namespace DepositBankHeists
                     g1f = gate(g1, g1f, ref gateshotcount, busy);
                     g2f = gate(g2, g2f, ref gateshotcount2, busy);
                     g3f = gate(g3, g3f, ref gateshotcount3, busy);
+                    if (!busy && !vdoorop && interact(termp.Position, "hack the vault terminal"))
+                    {
+                        defaultshi();
+                        tii = 1;
+                    }
+                }
+                if (tii == 1)
+                {
+                    hack();
                 }
             }
         }
@@ -753,6 +762,7 @@ namespace DepositBankHeists
         int bhacktime;
         Vehicle pchop;
         int ntime;
+        int hackselect = -1;
         GTA.Math.Vector3[] frnts = { new GTA.Math.Vector3(-405.39f, 6150.61f, 31.68f), new GTA.Math.Vector3(-1570.72f, -481.76f, 35.82f), new GTA.Math.Vector3(386.84f, -988.51f, 29.42f), new GTA.Math.Vector3(393.44f, -782.41f, 29.29f), new GTA.Math.Vector3(882.12f, -2257.8f, 32.46f), new GTA.Math.Vector3(1683.04f, 4855.31f, 42.06f) };
         GTA.Math.Vector3[] bcks = { new GTA.Math.Vector3(-428.19f, 6162.12f, 31.68f), new GTA.Math.Vector3(-1557.77f, -470.13f, 35.82f), new GTA.Math.Vector3(350.32f, -995.1f, 29.42f), new GTA.Math.Vector3(370.21f, -771.76f, 29.28f), new GTA.Math.Vector3(860.1f, -2273.51f, 30.55f), new GTA.Math.Vector3(1701.61f, 4856.76f, 42.03f) };
     }
