@@ -246,6 +246,67 @@ namespace DepositBankHeists
             }
         }
         /// <summary>
+        /// Starts a synchronized scene at pos and rot in which the player plays anim of dict, and
+        /// prop, when given, plays propanim; returns the scene id.
+        /// </summary>
+        private int playscene(Vector3 pos, Vector3 rot, string dict, string anim, Prop prop, string propanim)
+        {
+            int scene = Function.Call<int>(Hash.CREATE_SYNCHRONIZED_SCENE, pos.X, pos.Y, pos.Z, rot.X, rot.Y, rot.Z, 2);
+            Function.Call(Hash.TASK_SYNCHRONIZED_SCENE, Game.Player.Character, scene, dict, anim, 4f, -4f, 1, 0, 1000f, 0);
+            if (prop != null)
+            {
+                Function.Call(Hash.PLAY_SYNCHRONIZED_ENTITY_ANIM, prop, scene, propanim, dict, 1000f, -1000f, 0, 1000f);
+            }
+            return scene;
+        }
+        /// <summary>
+        /// Adds a random amount from min up to max to the take and tells the player.
+        /// </summary>
+        private void addloot(string what, int min, int max)
+        {
+            randreward = Function.Call<int>(Hash.GET_RANDOM_INT_IN_RANGE, min, max);
+            totaltake += randreward;
+            GTA.UI.Notify(what + " +$" + randreward);
+        }
+        /// <summary>
+        /// The trolley steps that createtrollylootingscene starts: tl1i 20 starts the grab, 21
+        /// waits for it to end, then adds the trolley's loot, marks it looted and removes its blip.
+        /// </summary>
+        private void trolleystep()
+        {
+            if (tl1i == 20)
+            {
+                playergrabcashREALtrollyt1 = playscene(loottpos, vaultt1prop.Rotation, "anim@heists@ornate_bank@grab_cash", "grab", null, null);
+                tl1i = 21;
+            }
+            else if (tl1i == 21 && Function.Call<float>(Hash.GET_SYNCHRONIZED_SCENE_PHASE, playergrabcashREALtrollyt1) >= 1f)
+            {
+                if (vaultcontstring == "Cash")
+                {
+                    addloot("Cash", 100000, 150000);
+                }
+                if (vaultcontstring == "Gold")
+                {
+                    addloot("Gold", 150000, 200000);
+                }
+                if (vaultcontstring == "Diamonds")
+                {
+                    addloot("Diamonds", 200000, 250000);
+                }
+                if (lindexnumber == 0)
+                {
+                    v1l = true;
+                }
+                else
+                {
+                    v2l = true;
+                }
+                vaultt1blip.Remove();
+                lootcam = false;
+                tl1i = -1;
+            }
+        }
+        /// <summary>
         /// Picks a ped model name into tmh for a later spawn to read; the teller branch always
         /// yields the business model, the other draws a customer model from a random index. A value
         /// matching no case leaves tmh as it was.
@@ -792,6 +853,13 @@ namespace DepositBankHeists
                 }
             }
             foreach (Blip b in objblips)
+            {
+                if (Function.Call<Boolean>(Hash.DOES_BLIP_EXIST, b))
+                {
+                    b.Remove();
+                }
+            }
+            foreach (Blip b in objblips2)
             {
                 if (Function.Call<Boolean>(Hash.DOES_BLIP_EXIST, b))
                 {

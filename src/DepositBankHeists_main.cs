@@ -191,6 +191,17 @@ namespace DepositBankHeists
                     g1f = gate(g1, g1f, ref gateshotcount, busy);
                     g2f = gate(g2, g2f, ref gateshotcount2, busy);
                     g3f = gate(g3, g3f, ref gateshotcount3, busy);
+                    if (!busy && vlspawned && !lootingdisabled)
+                    {
+                        if (!v1l && interact(vlp1.Position, "loot the trolley"))
+                        {
+                            createtrollylootingscene(vlp1, vl1b, vaultcontstring2, 0);
+                        }
+                        else if (!v2l && interact(vlp2.Position, "loot the trolley"))
+                        {
+                            createtrollylootingscene(vlp2, vl2b, vaultcontstring3, 1);
+                        }
+                    }
                     if (!busy && !vdoorop && interact(termp.Position, "hack the vault terminal"))
                     {
                         defaultshi();
@@ -200,6 +211,10 @@ namespace DepositBankHeists
                 if (tii == 1)
                 {
                     hack();
+                }
+                if (lootcam)
+                {
+                    trolleystep();
                 }
             }
         }

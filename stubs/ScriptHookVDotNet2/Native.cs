@@ -112,9 +112,9 @@ namespace GTA.Native
                     Vector3 p = new Vector3(F(a[0]), F(a[1]), F(a[2]));
                     return ScriptHost.Shots.Any(s => s.DistanceTo(p) <= F(a[3]));
                 case Hash.CREATE_SYNCHRONIZED_SCENE:
-                    ScriptHost.ScenePhase.Add(0f);
+                    ScriptHost.SceneTime.Add(0f);
                     ScriptHost.SceneRate.Add(1f);
-                    return ScriptHost.ScenePhase.Count;
+                    return ScriptHost.SceneTime.Count;
                 case Hash.SET_SYNCHRONIZED_SCENE_RATE:
                     if ((int)a[0] >= 1 && (int)a[0] <= ScriptHost.SceneRate.Count)
                     {
@@ -122,9 +122,9 @@ namespace GTA.Native
                     }
                     return null;
                 case Hash.GET_SYNCHRONIZED_SCENE_PHASE:
-                    if ((int)a[0] >= 1 && (int)a[0] <= ScriptHost.ScenePhase.Count)
+                    if ((int)a[0] >= 1 && (int)a[0] <= ScriptHost.SceneTime.Count)
                     {
-                        return ScriptHost.ScenePhase[(int)a[0] - 1];
+                        return ScriptHost.SceneTime[(int)a[0] - 1] / 3000f;
                     }
                     return 0f;
             }

@@ -21,7 +21,8 @@ namespace GTA
         public static readonly List<KeyValuePair<Hash, object[]>> Natives = new List<KeyValuePair<Hash, object[]>>();
         public static readonly List<Vector3> Shots = new List<Vector3>();
         public static readonly HashSet<Control> Pressed = new HashSet<Control>();
-        public static readonly List<float> ScenePhase = new List<float>();
+        // A synchronized scene's played time in ms (its rate applied); it ends at 3000 ms, phase 1.
+        public static readonly List<float> SceneTime = new List<float>();
         public static readonly List<float> SceneRate = new List<float>();
         public static Random Random = new Random();
         public static Player Player;
@@ -48,7 +49,7 @@ namespace GTA
             Pressed.Clear();
             nextPressed.Clear();
             nextShots.Clear();
-            ScenePhase.Clear();
+            SceneTime.Clear();
             SceneRate.Clear();
             scripts.Clear();
             Random = new Random(seed);
@@ -69,9 +70,9 @@ namespace GTA
         public static void Advance(int ms)
         {
             GameTime += ms;
-            for (int i = 0; i < ScenePhase.Count; i++)
+            for (int i = 0; i < SceneTime.Count; i++)
             {
-                ScenePhase[i] = System.Math.Min(1f, ScenePhase[i] + ms * SceneRate[i] / 3000f);
+                SceneTime[i] = System.Math.Min(3000f, SceneTime[i] + ms * SceneRate[i]);
             }
         }
 
