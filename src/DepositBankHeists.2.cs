@@ -9,9 +9,9 @@ namespace DepositBankHeists {
 		private void spawnbank(int ent) {
 			Function.Call(Hash.REQUEST_ANIM_DICT, new InputArgument[] { "mp_facial" });
 			Function.Call(Hash.REQUEST_ANIM_DICT, new InputArgument[] { "anim_heist@hs3f@ig10_lockbox_drill@pattern_02@lockbox_01@male@" });
-			Function.Call(Hash.REQUEST_ANIM_DICT, new InputArgument[] { "anim_heist @hs3f@ig10_lockbox_drill@pattern_02@lockbox_02@male@" });
-			Function.Call(Hash.REQUEST_ANIM_DICT, new InputArgument[] { "anim_heist @hs3f@ig10_lockbox_drill@pattern_02@lockbox_03@male@" });
-			Function.Call(Hash.REQUEST_ANIM_DICT, new InputArgument[] { "anim_heist @hs3f@ig10_lockbox_drill@pattern_02@lockbox_04@male@" });
+			Function.Call(Hash.REQUEST_ANIM_DICT, new InputArgument[] { "anim_heist@hs3f@ig10_lockbox_drill@pattern_02@lockbox_02@male@" });
+			Function.Call(Hash.REQUEST_ANIM_DICT, new InputArgument[] { "anim_heist@hs3f@ig10_lockbox_drill@pattern_02@lockbox_03@male@" });
+			Function.Call(Hash.REQUEST_ANIM_DICT, new InputArgument[] { "anim_heist@hs3f@ig10_lockbox_drill@pattern_02@lockbox_04@male@" });
 			Function.Call(Hash.REQUEST_IPL, new InputArgument[] { "plg_01" });
 			Function.Call(Hash.REQUEST_ANIM_DICT, new InputArgument[] { "anim@heists@ornate_bank@hack" });
 			cashnuts = false;

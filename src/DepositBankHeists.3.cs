@@ -307,6 +307,43 @@ namespace DepositBankHeists
             }
         }
         /// <summary>
+        /// The drill steps that createdepositscene starts: dbai 10 starts the drill on box
+        /// dindexphasenum, 11 counts second2 down one per second of game time, and 12 opens the box:
+        /// its loot is added, and with all four drilled depo1done is set.
+        /// </summary>
+        private void drillstep()
+        {
+            if (dbai == 10)
+            {
+                string dict = "anim_heist@hs3f@ig10_lockbox_drill@" + drillpatern + "@lockbox_0" + (dindexphasenum + 1) + "@male@";
+                timerindexanim2 = playscene(depobocprop2.Position, depobocprop2.Rotation, dict, "action", null, null);
+                if (onlyonced)
+                {
+                    Function.Call(Hash.PLAY_STREAM_FROM_PED, Game.Player.Character);
+                    onlyonced = false;
+                }
+                drilltimer = Game.GameTime;
+                dbai = 11;
+            }
+            else if (dbai == 11 && Game.GameTime - drilltimer >= 1000)
+            {
+                second2--;
+                drilltimer += 1000;
+                if (second2 <= 0)
+                {
+                    dbai = 12;
+                }
+            }
+            else if (dbai == 12)
+            {
+                dindexlist[dindexphasenum] = 1;
+                addloot("Deposit box", 5000, 15000);
+                lootingdisabled = false;
+                dbai = -1;
+                depo1done = !dindexlist.Contains(0);
+            }
+        }
+        /// <summary>
         /// Picks a ped model name into tmh for a later spawn to read; the teller branch always
         /// yields the business model, the other draws a customer model from a random index. A value
         /// matching no case leaves tmh as it was.

@@ -202,6 +202,10 @@ namespace DepositBankHeists
                             createtrollylootingscene(vlp2, vl2b, vaultcontstring3, 1);
                         }
                     }
+                    if (!busy && !depo1done && interact(depobocprop2.Position, "drill a deposit box"))
+                    {
+                        createdepositscene(depobocprop2, depoblip, "pattern_02", dindexlist.IndexOf(0));
+                    }
                     if (!busy && !vdoorop && interact(termp.Position, "hack the vault terminal"))
                     {
                         defaultshi();
@@ -215,6 +219,10 @@ namespace DepositBankHeists
                 if (lootcam)
                 {
                     trolleystep();
+                }
+                if (dbai != -1)
+                {
+                    drillstep();
                 }
             }
         }
