@@ -344,6 +344,72 @@ namespace DepositBankHeists
             }
         }
         /// <summary>
+        /// Starts the two-stage table grab of a cash or gold stack; animationindexint names the
+        /// stack (1 side, 2 and 3 back) for simplestep.
+        /// </summary>
+        private void tablegrab(Prop stack, int index, string model)
+        {
+            string kind = model == "h4_prop_h4_cash_stack_01a" ? "cash" : "gold";
+            temprop = stack;
+            animationindexint = index;
+            simpleanimation(stack.Position, stack.Rotation, "anim@scripted@heist@ig1_table_grab@" + kind + "@male@", "grab", "grab_" + kind, model, true, "exit_" + kind, "exit");
+        }
+        /// <summary>
+        /// The simpleanim steps: 0 starts the scene, 1 waits for it to end and starts the second
+        /// stage when there is one (2 waits for that), then the stack that animationindexint names
+        /// is taken.
+        /// </summary>
+        private void simplestep()
+        {
+            if (simpleanim == 0)
+            {
+                saindex = playscene(sapos, sarot, animindexi, panimi, temprop, proanimi);
+                simpleanim = 1;
+            }
+            else if (Function.Call<float>(Hash.GET_SYNCHRONIZED_SCENE_PHASE, simpleanim == 1 ? saindex : saindex2) >= 1f)
+            {
+                if (simpleanim == 1 && twostageanim)
+                {
+                    saindex2 = playscene(sapos, sarot, animindexi, panimi2, temprop, proanimi2);
+                    simpleanim = 2;
+                    return;
+                }
+                animover = true;
+                simpleanim = -1;
+                if (animationindexint == 1)
+                {
+                    sidelooted = true;
+                    takestack(sideloot, sideb, sidemodel);
+                }
+                if (animationindexint == 2)
+                {
+                    b1l = true;
+                    takestack(blp1, bl1b, bmodel);
+                }
+                if (animationindexint == 3)
+                {
+                    b2l = true;
+                    takestack(blp2, bl2b, bmodel);
+                }
+            }
+        }
+        /// <summary>
+        /// Removes a taken stack and its blip and adds its cash or gold to the take.
+        /// </summary>
+        private void takestack(Prop stack, Blip b, string model)
+        {
+            stack.Delete();
+            b.Remove();
+            if (model == "h4_prop_h4_cash_stack_01a")
+            {
+                addloot("Cash", 20000, 30000);
+            }
+            else
+            {
+                addloot("Gold", 30000, 40000);
+            }
+        }
+        /// <summary>
         /// Picks a ped model name into tmh for a later spawn to read; the teller branch always
         /// yields the business model, the other draws a customer model from a random index. A value
         /// matching no case leaves tmh as it was.

@@ -202,6 +202,21 @@ namespace DepositBankHeists
                             createtrollylootingscene(vlp2, vl2b, vaultcontstring3, 1);
                         }
                     }
+                    if (!busy && !lootingdisabled)
+                    {
+                        if (!sidelooted && interact(sideloot.Position, "take the stack"))
+                        {
+                            tablegrab(sideloot, 1, sidemodel);
+                        }
+                        else if (!b1l && interact(blp1.Position, "take the stack"))
+                        {
+                            tablegrab(blp1, 2, bmodel);
+                        }
+                        else if (!b2l && interact(blp2.Position, "take the stack"))
+                        {
+                            tablegrab(blp2, 3, bmodel);
+                        }
+                    }
                     if (!busy && !depo1done && interact(depobocprop2.Position, "drill a deposit box"))
                     {
                         createdepositscene(depobocprop2, depoblip, "pattern_02", dindexlist.IndexOf(0));
@@ -223,6 +238,10 @@ namespace DepositBankHeists
                 if (dbai != -1)
                 {
                     drillstep();
+                }
+                if (simpleanim != -1)
+                {
+                    simplestep();
                 }
             }
         }

@@ -12,7 +12,7 @@ public class SecurityTests
     [InlineData(2, 0)]
     public void Loud_robbery_calls_the_police_and_the_getaway_pays(int bank, int cars)
     {
-        Heist.Start(1, Heist.Shipped);
+        Heist.Start(1, "Side Allways Cash", "Back Allways Cash", "Spawn Civilians");
         Heist.Use(Heist.Fronts[bank]);
         ScriptHost.Shoot(new Vector3(5313f, -5210f, 84f));
         ScriptHost.Tick();
@@ -21,6 +21,8 @@ public class SecurityTests
         var civilians = ScriptHost.Entities.OfType<Ped>().Where(p => p.Model.Name.StartsWith("a_") && p.Model.Name != "a_m_y_business_02").ToList();
         Assert.NotEmpty(civilians);
         Assert.All(civilians, p => Assert.Equal("cower", p.Task.Last));
+        Heist.Use(Heist.At(Heist.Props("h4_prop_h4_cash_stack_01a")[0]), 125);
+        int take = Assert.Single(Heist.Loot("Cash"));
         Heist.Use(Heist.InFront);
         Assert.Equal(4, ScriptHost.Player.WantedLevel);
         var car = ScriptHost.Entities.OfType<Vehicle>().Where(v => v.Model.Name == "police2" && v.LockStatus == VehicleLockStatus.Locked).ToList();
@@ -31,7 +33,8 @@ public class SecurityTests
         Assert.Empty(Heist.Notes("You got away"));
         ScriptHost.SetWanted(0);
         ScriptHost.Tick();
-        Assert.Equal(new[] { "$0." }, Heist.Notes("You got away with "));
+        Assert.Equal(new[] { "$" + take + "." }, Heist.Notes("You got away with "));
+        Assert.Equal(take, ScriptHost.Player.Money);
         Assert.Empty(ScriptHost.Blips);
         Assert.Empty(ScriptHost.Entities.OfType<Prop>());
         Assert.Single(ScriptHost.Entities.OfType<Ped>());
