@@ -80,7 +80,7 @@ static class Program
         {
             Ped ped = x as Ped;
             Vehicle veh = x as Vehicle;
-            Console.WriteLine("  " + x.GetType().Name.ToLowerInvariant() + " " + x.Model.Name + " at " + x.Position
+            Console.WriteLine("  " + x.GetType().Name.ToLowerInvariant() + " " + x.Model.Name + " at " + x.Position + " heading " + x.Heading.ToString("0.##", CultureInfo.InvariantCulture)
                 + (x.FreezePosition ? " frozen" : "") + (x.AttachedTo != null ? " attached" : "") + (x.IsDead ? " dead" : "")
                 + (ped != null && ped.Task.Last != null ? " " + ped.Task.Last : "") + (veh != null ? " " + veh.LockStatus : ""));
         }
