@@ -232,7 +232,6 @@ namespace DepositBankHeists
             Function.Call(Hash.DRAW_RECT, spriteXselect, spriteYselect, 0.1f, 0.1f, (int)cayogreen.R, (int)cayogreen.G, (int)cayogreen.B, 120);
             if (Game.IsControlJustPressed(2, GTA.Control.FrontendCancel))
             {
-                hackselect = -1;
                 tii = 0;
             }
             else if (solved)

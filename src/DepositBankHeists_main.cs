@@ -224,6 +224,7 @@ namespace DepositBankHeists
                     if (!busy && !vdoorop && interact(termp.Position, "hack the vault terminal"))
                     {
                         defaultshi();
+                        hackselect = -1;
                         tii = 1;
                     }
                 }
