@@ -55,15 +55,9 @@ namespace GTA.Native
         public static implicit operator InputArgument(bool value) { return new InputArgument(value); }
         public static implicit operator InputArgument(int value) { return new InputArgument(value); }
         public static implicit operator InputArgument(float value) { return new InputArgument(value); }
-        public static implicit operator InputArgument(double value) { return new InputArgument((float)value); }
         public static implicit operator InputArgument(string value) { return new InputArgument(value); }
         public static implicit operator InputArgument(Entity value) { return new InputArgument(value); }
         public static implicit operator InputArgument(Blip value) { return new InputArgument(value); }
-
-        public override string ToString()
-        {
-            return Value is float ? ((float)Value).ToString(System.Globalization.CultureInfo.InvariantCulture) : Convert.ToString(Value);
-        }
     }
 
     public static class Function
