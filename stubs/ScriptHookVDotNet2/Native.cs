@@ -1,7 +1,8 @@
 // Stand-in for ScriptHookVDotNet (v2 API) and the game: GTA.Native, with the natives that the
-// script calls. Function.Call answers from the in-memory world of ScriptHost.
+// script calls. Function.Call answers from the in-memory world of ScriptHost and records what it draws.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using GTA.Math;
 
@@ -98,6 +99,12 @@ namespace GTA.Native
                     return null;
                 case Hash._SET_NORTH_YANKTON_MAP:
                     ScriptHost.NorthYankton = (bool)a[0];
+                    return null;
+                case Hash.DRAW_SPRITE:
+                    ScriptHost.Record.Add(string.Format(CultureInfo.InvariantCulture, "sprite {0} at {1:0.###} {2:0.###}", a[1], a[2], a[3]));
+                    return null;
+                case Hash.DRAW_RECT:
+                    ScriptHost.Record.Add(string.Format(CultureInfo.InvariantCulture, "rect at {0:0.###} {1:0.###}", a[0], a[1]));
                     return null;
                 case Hash.TRIGGER_MUSIC_EVENT:
                     ScriptHost.Record.Add("music: " + a[0]);
