@@ -195,7 +195,7 @@ namespace DepositBankHeists {
 			spawnproptolistrdr("ch_prop_ch_sec_cabinet_02a", new Vector3(5320.178f, -5208.756f, 84.7186f), new Vector3(0f, 0f, 90f), true, true, proplist, 0);
 			spawnproptolistrdr("ch_prop_ch_sec_cabinet_02a", new Vector3(5319.1357f, -5205.75f, 84.9186f), new Vector3(0f, 0f, 142.0233f), true, true, proplist, 0);
 			while (!Function.Call<bool>(Hash.DOES_ENTITY_EXIST, new InputArgument[] { temproprdr })) {
-				;
+				Wait(0);
 			}
 			Wait(10);
 			if (ent == 0) {

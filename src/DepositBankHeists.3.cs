@@ -438,7 +438,7 @@ namespace DepositBankHeists
             else
             {
                 // Example: a roll of 4 puts "a_m_m_indian_01" in tmh.
-                switch (Function.Call<Int32>(Hash.GET_RANDOM_INT_IN_RANGE, 0, 8))
+                switch (Function.Call<Int32>(Hash.GET_RANDOM_INT_IN_RANGE, 0, 9))
                 {
                     case 0:
                         tmh = "a_f_y_vinewood_01";
