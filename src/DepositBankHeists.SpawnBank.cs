@@ -26,7 +26,7 @@ namespace DepositBankHeists {
 			Function.Call(Hash.REQUEST_IPL, new InputArgument[] { "prologue01d" });
 			Function.Call(Hash.REQUEST_ANIM_DICT, new InputArgument[] { "anim@scripted@heist@ig13_jailor_key_turn@male@" });
 			Function.Call(Hash.REQUEST_IPL, new InputArgument[] { "prologue01d_lod" });
-			Function.Call((Hash)0x2C933ABF17A1DF41, new InputArgument[] { "int_Hospital_BlueB" });
+			Function.Call(Hash.SET_TIMECYCLE_MODIFIER, new InputArgument[] { "int_Hospital_BlueB" });
 			Function.Call(Hash.REQUEST_IPL, new InputArgument[] { "prologue01f" });
 			Function.Call(Hash.REQUEST_IPL, new InputArgument[] { "prologue01f_lod" });
 			Function.Call(Hash.REQUEST_IPL, new InputArgument[] { "prologue01g" });
@@ -83,7 +83,7 @@ namespace DepositBankHeists {
 			Function.Call(Hash.REQUEST_IPL, new InputArgument[] { "prologuerd" });
 			Function.Call(Hash.REQUEST_IPL, new InputArgument[] { "prologuerdb" });
 			Function.Call(Hash.REQUEST_IPL, new InputArgument[] { "prologuerd_lod" });
-			Function.Call((Hash)0x9133955F1A2DA957, new InputArgument[] { true });
+			Function.Call(Hash._SET_NORTH_YANKTON_MAP, new InputArgument[] { true });
 			spawnproptolistrdr("ba_prop_battle_secpanel", new Vector3(5296.7173f, -5190.832f, 83.6761f), new Vector3(0f, 0f, -90f), true, true, proplist, 0);
 			termp = temproprdr;
 			spawnproptolistrdr("m24_1_prop_m24_1_carrier_station_gate", new Vector3(5315.1016f, -5178.648f, 82.5299f), new Vector3(0f, 0f, 0f), true, true, proplist, 0);

@@ -247,7 +247,7 @@ namespace DepositBankHeists
             }
         }
 
-        int _cis = Function.Call<int>((Hash)0xD53343AA4FB7DD28, 0, 2);
+        int _cis = Function.Call<int>(Hash.GET_RANDOM_INT_IN_RANGE, 0, 2);
 
 
 
