@@ -28,9 +28,6 @@ namespace DepositBankHeists
         {
             Function.Call(Hash.SET_PED_FLEE_ATTRIBUTES, tped, 0, 0);
             Function.Call(Hash.SET_PED_COMBAT_ATTRIBUTES, tped, 17, 1);
-
-            Function.Call(Hash.SET_PED_FLEE_ATTRIBUTES, tped, 0, 0);
-            Function.Call(Hash.SET_PED_COMBAT_ATTRIBUTES, tped, 17, 1);
             Function.Call(Hash.SET_BLOCKING_OF_NON_TEMPORARY_EVENTS, tped, true);
 
         }
@@ -1007,7 +1004,6 @@ namespace DepositBankHeists
         {
             heistactive = true;
             alerted = true;
-            tii = 0;
             tii = 0;
 
             GTA.UI.Notify("Bank alerted.");

@@ -68,19 +68,15 @@ namespace DepositBankHeists
 
 		private void fade(bool inorout, int time)
 		{
-			bool foo = false;
-            if (!foo)
-            {
-                // True fades in and false fades out, over time milliseconds.
-                if (inorout)
-                {
-                    Game.FadeScreenIn(time);
-                }
-                else
-                {
-                    Game.FadeScreenOut(time);
-                }
-            }
+			// True fades in and false fades out, over time milliseconds.
+			if (inorout)
+			{
+				Game.FadeScreenIn(time);
+			}
+			else
+			{
+				Game.FadeScreenOut(time);
+			}
 		}
 
 		private void simpleanimation(Vector3 pos, Vector3 rot, string animindex, string panim, string proanim, string modelname, bool twostage, string proanim2, string panim2)
