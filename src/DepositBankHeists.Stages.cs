@@ -607,8 +607,8 @@ namespace DepositBankHeists
             Function.Call(Hash._SET_NORTH_YANKTON_MAP, false);
             Wait(1000);
             fade(true, 1000);
-            // bhacktime stamps the game time at the moment the player is back outside.
-            bhacktime = Game.GameTime;
+            // exittime stamps the game time at the moment the player is back outside.
+            exittime = Game.GameTime;
            
             mai = 1;
             // After an alarm the player leaves with police waiting: music starts, and the wanted
@@ -901,7 +901,7 @@ namespace DepositBankHeists
         /// Starts the fixed alarm music and disables wanted music in the same way as music; alert
         /// calls it.
         /// </summary>
-        private void Playbop()
+        private void alarmmusic()
         {
             Function.Call(Hash.TRIGGER_MUSIC_EVENT, "GR_SELL_HILL_CLIMB_START");
 
@@ -1008,7 +1008,7 @@ namespace DepositBankHeists
 
             GTA.UI.Notify("Bank alerted.");
             ofped.Task.FightAgainstHatedTargets(88889);
-            Playbop();
+            alarmmusic();
 
         }
         /// <summary>

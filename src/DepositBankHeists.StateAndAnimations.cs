@@ -14,7 +14,7 @@ namespace DepositBankHeists
 {
     public partial class DepositBankHeists : Script
     {
-		private void defaultshi()
+		private void resethack()
 		{
 			// The eight piece values form a permutation of 0 to 7, so each index appears exactly
 			// once.

@@ -97,7 +97,7 @@ namespace DepositBankHeists
             if (mai == 1)
             {
                 // The six banks' front and back doors; a new entry waits 5 s after the last exit.
-                for (int i = 0; i < 6 && mai == 1 && Game.GameTime - bhacktime > 5000; i++)
+                for (int i = 0; i < 6 && mai == 1 && Game.GameTime - exittime > 5000; i++)
                 {
                     bof = interact(bcks[i], "enter the bank by the back door");
                     if (bof || interact(frnts[i], "enter the bank"))
@@ -223,7 +223,7 @@ namespace DepositBankHeists
                     }
                     if (!busy && !vdoorop && interact(termp.Position, "hack the vault terminal"))
                     {
-                        defaultshi();
+                        resethack();
                         hackselect = -1;
                         tii = 1;
                     }
@@ -802,7 +802,7 @@ namespace DepositBankHeists
         string grabbers;
         bool cowering;
         bool tellopening;
-        int bhacktime;
+        int exittime;
         Vehicle pchop;
         int ntime;
         int hackselect = -1;

@@ -21,7 +21,7 @@ public class VaultTests
         Key(Control.FrontendAccept);
     }
 
-    // Enters by the back door, kills the guard, and sorts defaultshi's pieces by the controls.
+    // Enters by the back door, kills the guard, and sorts resethack's pieces by the controls.
     public static void OpenVault(params string[] settings)
     {
         Heist.Start(1, settings);
