@@ -471,14 +471,14 @@ namespace DepositBankHeists {
 				}
 			}
 			if (heistactive) {
-				hei = heil;
+				heiststage = savedheiststage;
 			}
-			if (bof) {
+			if (backentry) {
 				heistactive = true;
-				hei = 0;
+				heiststage = 0;
 				GTA.Script.Wait(1000);
 				GTA.UI.ShowHelpMessage("~r~Security cameras ~w~are active. Shoot them or eliminate the ~r~cameraman ~w~to avoid being spotted.", 11000);
-				tii = 0;
+				heiststate = 0;
 			}
 		}
 	}

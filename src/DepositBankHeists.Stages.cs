@@ -229,7 +229,7 @@ namespace DepositBankHeists
             Function.Call(Hash.DRAW_RECT, spriteXselect, spriteYselect, 0.1f, 0.1f, (int)cayogreen.R, (int)cayogreen.G, (int)cayogreen.B, 120);
             if (Game.IsControlJustPressed(2, GTA.Control.FrontendCancel))
             {
-                tii = 0;
+                heiststate = 0;
             }
             else if (solved)
             {
@@ -238,7 +238,7 @@ namespace DepositBankHeists
                 termb.Remove();
                 vdoor.Rotation = new Vector3(0f, 0f, 118.7139f);
                 spawnvault();
-                tii = 0;
+                heiststate = 0;
             }
         }
         /// <summary>
@@ -513,22 +513,23 @@ namespace DepositBankHeists
                 GTA.Game.Player.Character.Heading = outhed2;
 
             }
-            // During a heist the current stage in hei is saved to heil before hei is reset to -1,
-            // so the value survives the exit; outside a heist only tii is reset.
+            // During a heist the current stage in heiststage is saved to savedheiststage before
+            // heiststage is reset to -1, so the value survives the exit; outside a heist only
+            // heiststate is reset.
             if (heistactive)
             {
-                heil = hei;
-                hei = -1;
+                savedheiststage = heiststage;
+                heiststage = -1;
             }
             else
             {
-                tii = -1;
+                heiststate = -1;
             }
             deleteswitch = -1;
             Function.Call(Hash.CLEAR_TIMECYCLE_MODIFIER);
-            // uy marks that the North Yankton map pieces are loaded; each is removed by name, and
-            // the map flag is turned off further down.
-            if (uy)
+            // iplsloaded marks that the North Yankton map pieces are loaded; each is removed by name,
+            // and the map flag is turned off further down.
+            if (iplsloaded)
             {
                 Function.Call(Hash.REMOVE_IPL, "plg_01");
                 Function.Call(Hash.REMOVE_IPL, "prologue01");
@@ -610,7 +611,7 @@ namespace DepositBankHeists
             // exittime stamps the game time at the moment the player is back outside.
             exittime = Game.GameTime;
            
-            mai = 1;
+            mainstate = 1;
             // After an alarm the player leaves with police waiting: music starts, and the wanted
             // level is set to 0 and then to 4 after 20 ms, so it ends at four stars whatever level
             // was held inside.
@@ -910,17 +911,17 @@ namespace DepositBankHeists
 
         }
         /// <summary>
-        /// Ends the run: tii, hei and wnt return to -1, mai returns to 1, heistactive and initb are
-        /// cleared, and wanted music is allowed again. Every tracked ped, blip and prop that still
-        /// exists is removed, the music is stopped, and all lists are emptied so the next run
-        /// starts with none.
+        /// Ends the run: heiststate, heiststage and wnt return to -1, mainstate returns to 1,
+        /// heistactive and initb are cleared, and wanted music is allowed again. Every tracked ped,
+        /// blip and prop that still exists is removed, the music is stopped, and all lists are
+        /// emptied so the next run starts with none.
         /// </summary>
         private void clearall()
         {
-            tii = -1;
-            mai = 1;
+            heiststate = -1;
+            mainstate = 1;
             heistactive = false;
-            hei = -1;
+            heiststage = -1;
 
 
 
@@ -996,7 +997,7 @@ namespace DepositBankHeists
         }
 
         /// <summary>
-        /// Raises the alarm: heistactive and alerted are set, which makes exit call police; tii
+        /// Raises the alarm: heistactive and alerted are set, which makes exit call police; heiststate
         /// returns to 0 and ofped is set to fight its hated targets. ofped must already be
         /// assigned, or the Task access throws.
         /// </summary>
@@ -1004,7 +1005,7 @@ namespace DepositBankHeists
         {
             heistactive = true;
             alerted = true;
-            tii = 0;
+            heiststate = 0;
 
             GTA.UI.Notify("Bank alerted.");
             ofped.Task.FightAgainstHatedTargets(88889);

@@ -62,8 +62,8 @@ namespace DepositBankHeists
 					b.Remove();
 				}
 			}
-			mai = 1;
-			tii = -1;
+			mainstate = 1;
+			heiststate = -1;
 		}
 
 		private void fade(bool inorout, int time)

@@ -89,41 +89,41 @@ namespace DepositBankHeists
         void onTick(object sender, EventArgs e)
         {
             Ped player = Game.Player.Character;
-            bool busy = tii == 1 || tl1i != -1 || dbai != -1 || simpleanim != -1;
-            if (mai == 0)
+            bool busy = heiststate == 1 || tl1i != -1 || dbai != -1 || simpleanim != -1;
+            if (mainstate == 0)
             {
                 clear();
             }
-            if (mai == 1)
+            if (mainstate == 1)
             {
                 // The six banks' front and back doors; a new entry waits 5 s after the last exit.
-                for (int i = 0; i < 6 && mai == 1 && Game.GameTime - exittime > 5000; i++)
+                for (int i = 0; i < 6 && mainstate == 1 && Game.GameTime - exittime > 5000; i++)
                 {
-                    bof = interact(bcks[i], "enter the bank by the back door");
-                    if (bof || interact(frnts[i], "enter the bank"))
+                    backentry = interact(bcks[i], "enter the bank by the back door");
+                    if (backentry || interact(frnts[i], "enter the bank"))
                     {
                         fade(false, 1000);
                         Wait(1000);
                         spawnbank(i);
-                        uy = true;
-                        player.Position = bof ? new Vector3(5318.0f, -5187.0f, 83.52f) : new Vector3(5313.0f, -5216.0f, 83.52f);
-                        mai = 2;
+                        iplsloaded = true;
+                        player.Position = backentry ? new Vector3(5318.0f, -5187.0f, 83.52f) : new Vector3(5313.0f, -5216.0f, 83.52f);
+                        mainstate = 2;
                         fade(true, 1000);
-                        if (bof)
+                        if (backentry)
                         {
                             music("HEI4_FIN_SUSPENSE_LOW");
                         }
                     }
                 }
                 // The escape: far from the bank's doors and with no wanted level, the take is paid.
-                if (mai == 1 && heistactive && player.Position.DistanceTo(frnt) > 100f && player.Position.DistanceTo(bck) > 100f && Game.Player.WantedLevel == 0)
+                if (mainstate == 1 && heistactive && player.Position.DistanceTo(frnt) > 100f && player.Position.DistanceTo(bck) > 100f && Game.Player.WantedLevel == 0)
                 {
                     Game.Player.Money += totaltake;
                     GTA.UI.Notify("You got away with $" + totaltake + ".");
                     clearall();
                 }
             }
-            else if (mai == 2)
+            else if (mainstate == 2)
             {
                 int door = -1;
                 if (!busy && interact(new Vector3(5313.0f, -5216.0f, 83.52f), "leave the bank"))
@@ -154,12 +154,12 @@ namespace DepositBankHeists
                     cashmenu.Draw();
                 }
                 // A customer who opens fire starts a loud robbery.
-                if (tii == -1 && player.IsShooting)
+                if (heiststate == -1 && player.IsShooting)
                 {
                     alert();
                     cower();
                 }
-                if (tii == 0)
+                if (heiststate == 0)
                 {
                     // The cameras stand where spawnbank puts their blips; they matter only while the
                     // guard lives and nothing is alerted yet.
@@ -225,10 +225,10 @@ namespace DepositBankHeists
                     {
                         resethack();
                         hackselect = -1;
-                        tii = 1;
+                        heiststate = 1;
                     }
                 }
-                if (tii == 1)
+                if (heiststate == 1)
                 {
                     hack();
                 }
@@ -401,7 +401,7 @@ namespace DepositBankHeists
         float outhed2;
 
 
-        int heil;
+        int savedheiststage;
 
         int tl1i = -1;
         int preloadcashtrollyp2;
@@ -657,12 +657,12 @@ namespace DepositBankHeists
 
         bool deco = false;
         bool copsin = false;
-        int mai = 0;
+        int mainstate = 0;
 
         int ccsai = -1;
 
         int cashtablelooting1index2 = -1;
-        int tii = -1;
+        int heiststate = -1;
         bool deb = false;
         int bdai = -1;
 
@@ -684,7 +684,7 @@ namespace DepositBankHeists
 
         bool initb = false;
         bool heistactive = false;
-        int hei = -1;
+        int heiststage = -1;
         bool opd = false;
 
 
@@ -784,8 +784,8 @@ namespace DepositBankHeists
         GTA.Math.Vector3 frnt;
         GTA.Math.Vector3 bck;
         int timepeds;
-        bool bof;
-        bool uy;
+        bool backentry;
+        bool iplsloaded;
         Prop rootprop;
         Prop vdoor;
         bool v1l;
