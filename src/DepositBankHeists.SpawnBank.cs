@@ -252,13 +252,13 @@ namespace DepositBankHeists {
 				dindexlist.Add(0);
 				copsin = false;
 				spawnproptolistrdr("ch_prop_ch_sec_cabinet_01e", new Vector3(5318.767f, -5206.231f, 82.5186f), new Vector3(0f, 0f, -37.9767f), true, true, proplist2, 0);
-				depobocprop2 = temproprdr;
+				depositboxprop = temproprdr;
 				spawnproptolistrdr("bkr_prop_jailer_keys_01a", new Vector3(5302.9697f, -5174.625f, 83.3091f), new Vector3(0f, 0f, -36.0839f), true, true, proplist2, 0);
 				key2 = temproprdr;
 				spawnproptolistrdr("bkr_prop_jailer_keys_01a", new Vector3(5313.0347f, -5208.286f, 83.3091f), new Vector3(0f, 0f, -144.8719f), true, true, proplist2, 0);
 				key1 = temproprdr;
 				spawnpedtolist("s_m_m_security_01", new Vector3(5301.5f, -5175.62f, 83.52f), 355f, false, true, WeaponHash.Pistol, true);
-				ofped = tped;
+				guard = tped;
 				randomizemodeltype(true);
 				spawnpedtolist(tmh, new Vector3(5313.75f, -5207.29f, 83.52f), 179f, false, false, WeaponHash.Unarmed, false);
 				blockflee();

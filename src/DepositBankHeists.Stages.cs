@@ -265,17 +265,17 @@ namespace DepositBankHeists
             GTA.UI.Notify(what + " +$" + randreward);
         }
         /// <summary>
-        /// The trolley steps that createtrollylootingscene starts: tl1i 20 starts the grab, 21
-        /// waits for it to end, then adds the trolley's loot, marks it looted and removes its blip.
+        /// The trolley steps that createtrollylootingscene starts: trolleystage 20 starts the grab,
+        /// 21 waits for it to end, then adds the trolley's loot, marks it looted and removes its blip.
         /// </summary>
         private void trolleystep()
         {
-            if (tl1i == 20)
+            if (trolleystage == 20)
             {
                 playergrabcashREALtrollyt1 = playscene(loottpos, vaultt1prop.Rotation, "anim@heists@ornate_bank@grab_cash", "grab", null, null);
-                tl1i = 21;
+                trolleystage = 21;
             }
-            else if (tl1i == 21 && Function.Call<float>(Hash.GET_SYNCHRONIZED_SCENE_PHASE, playergrabcashREALtrollyt1) >= 1f)
+            else if (trolleystage == 21 && Function.Call<float>(Hash.GET_SYNCHRONIZED_SCENE_PHASE, playergrabcashREALtrollyt1) >= 1f)
             {
                 if (vaultcontstring == "Cash")
                 {
@@ -299,43 +299,43 @@ namespace DepositBankHeists
                 }
                 vaultt1blip.Remove();
                 lootcam = false;
-                tl1i = -1;
+                trolleystage = -1;
             }
         }
         /// <summary>
-        /// The drill steps that createdepositscene starts: dbai 10 starts the drill on box
-        /// dindexphasenum, 11 counts second2 down one per second of game time, and 12 opens the box:
-        /// its loot is added, and with all four drilled depo1done is set.
+        /// The drill steps that createdepositscene starts: drillstage 10 starts the drill on box
+        /// dindexphasenum, 11 counts drillseconds down one per second of game time, and 12 opens the
+        /// box: its loot is added, and with all four drilled depo1done is set.
         /// </summary>
         private void drillstep()
         {
-            if (dbai == 10)
+            if (drillstage == 10)
             {
                 string dict = "anim_heist@hs3f@ig10_lockbox_drill@" + drillpatern + "@lockbox_0" + (dindexphasenum + 1) + "@male@";
-                timerindexanim2 = playscene(depobocprop2.Position, depobocprop2.Rotation, dict, "action", null, null);
+                drillscene = playscene(depositboxprop.Position, depositboxprop.Rotation, dict, "action", null, null);
                 if (onlyonced)
                 {
                     Function.Call(Hash.PLAY_STREAM_FROM_PED, Game.Player.Character);
                     onlyonced = false;
                 }
                 drilltimer = Game.GameTime;
-                dbai = 11;
+                drillstage = 11;
             }
-            else if (dbai == 11 && Game.GameTime - drilltimer >= 1000)
+            else if (drillstage == 11 && Game.GameTime - drilltimer >= 1000)
             {
-                second2--;
+                drillseconds--;
                 drilltimer += 1000;
-                if (second2 <= 0)
+                if (drillseconds <= 0)
                 {
-                    dbai = 12;
+                    drillstage = 12;
                 }
             }
-            else if (dbai == 12)
+            else if (drillstage == 12)
             {
                 dindexlist[dindexphasenum] = 1;
                 addloot("Deposit box", 5000, 15000);
                 lootingdisabled = false;
-                dbai = -1;
+                drillstage = -1;
                 depo1done = !dindexlist.Contains(0);
             }
         }
@@ -472,8 +472,8 @@ namespace DepositBankHeists
         /// <summary>
         /// Sets up looting for one trolley: the prop, its blip, its content type ("Cash", "Gold" or
         /// "Diamonds" as spawnvault names them) and the index are copied into shared fields, and
-        /// trolleylooting1active is raised. Nothing is animated here; lootcam is turned on and tl1i
-        /// starts at 20 for the code that reads these fields.
+        /// trolleylooting1active is raised. Nothing is animated here; lootcam is turned on and
+        /// trolleystage starts at 20 for the code that reads these fields.
         /// </summary>
         private void createtrollylootingscene(Prop loot, Blip blip, String type, int indexnumber)
         {
@@ -486,7 +486,7 @@ namespace DepositBankHeists
             vaultt1blip = blip;
             lindexphasenum = indexnumber;
             trolleylooting1active = true;
-            tl1i = 20;
+            trolleystage = 20;
         }
         /// <summary>
         /// Moves the player out of the bank: e 0 places them at frnt facing outhed1, e 1 at bck
@@ -711,20 +711,20 @@ namespace DepositBankHeists
         /// <summary>
         /// Sets up lockbox drilling for one box: prop, blip, drill pattern and animation index go
         /// into shared fields, drillingboxesactive is raised, and lootingdisabled keeps other
-        /// looting off. Setting the rate of the synchronized scene in timerindexanim2 to 0 pauses
+        /// looting off. Setting the rate of the synchronized scene in drillscene to 0 pauses
         /// it. The audio banks, the drill stream and the three lockbox animation dictionaries are
-        /// only requested here and load in the background without being awaited. dbai starts at 10
-        /// and second2 at 3 for the drill steps.
+        /// only requested here and load in the background without being awaited. drillstage starts
+        /// at 10 and drillseconds at 3 for the drill steps.
         /// </summary>
         private void createdepositscene(Prop prop, Blip blip, string pattern, int animindexl)
         {
             depoblip = blip;
             dindexphasenum = animindexl;
             drillingboxesactive = true;
-            depobocprop2 = prop;
+            depositboxprop = prop;
             drillpatern = pattern;
-            Function.Call(Hash.SET_SYNCHRONIZED_SCENE_RATE, timerindexanim2, 0f);
-            second2 = 3;
+            Function.Call(Hash.SET_SYNCHRONIZED_SCENE_RATE, drillscene, 0f);
+            drillseconds = 3;
             lootingdisabled = true;
             onlyonced = true;
 
@@ -742,7 +742,7 @@ namespace DepositBankHeists
             Function.Call(Hash.REQUEST_ANIM_DICT, "anim_heist@hs3f@ig10_lockbox_drill@pattern_03@lockbox_02@male@");
             Function.Call(Hash.REQUEST_ANIM_DICT, "anim_heist@hs3f@ig10_lockbox_drill@pattern_03@lockbox_03@male@");
             Function.Call(Hash.REQUEST_SCRIPT_AUDIO_BANK, "casino_heist_finale_general_01", 0, -1);
-            dbai = 10;
+            drillstage = 10;
           
 
         }
@@ -789,40 +789,40 @@ namespace DepositBankHeists
                 // Each trolley rolls separately: a value below 5 gives cash, 5 to 8 gold, and 9 or
                 // more diamonds. Example: rolls of 2 and 9 give a cash trolley and a diamond
                 // trolley.
-                Int32 forgla = Function.Call<Int32>(Hash.GET_RANDOM_INT_IN_RANGE, 0, 10);
-                if (forgla < 5)
+                Int32 roll = Function.Call<Int32>(Hash.GET_RANDOM_INT_IN_RANGE, 0, 10);
+                if (roll < 5)
                 {
                     vmodel = "ch_prop_ch_cash_trolly_01c";
                     vaultcontstring2 = "Cash";
                     ttype2 = "Cash";
                 }
-                if (forgla > 4 && forgla < 9)
+                if (roll > 4 && roll < 9)
                 {
                     vmodel = "ch_prop_gold_trolly_01c";
                     vaultcontstring2 = "Gold";
                     ttype2 = "Gold";
                 }
-                if (forgla > 8)
+                if (roll > 8)
                 {
                     vmodel = "ch_prop_diamond_trolly_01c";
                     vaultcontstring2 = "Diamonds";
                     ttype2 = "Diamonds";
 
                 }
-                forgla = Function.Call<Int32>(Hash.GET_RANDOM_INT_IN_RANGE, 0, 10);
-                if (forgla < 5)
+                roll = Function.Call<Int32>(Hash.GET_RANDOM_INT_IN_RANGE, 0, 10);
+                if (roll < 5)
                 {
                     vmodel2 = "ch_prop_ch_cash_trolly_01c";
                     vaultcontstring3 = "Cash";
                     ttype3 = "Cash";
                 }
-                if (forgla > 4 && forgla < 9)
+                if (roll > 4 && roll < 9)
                 {
                     vmodel2 = "ch_prop_gold_trolly_01c";
                     vaultcontstring3 = "Gold";
                     ttype3 = "Gold";
                 }
-                if (forgla > 8)
+                if (roll > 8)
                 {
                     vmodel2 = "ch_prop_diamond_trolly_01c";
                     vaultcontstring3 = "Diamonds";
@@ -998,7 +998,7 @@ namespace DepositBankHeists
 
         /// <summary>
         /// Raises the alarm: heistactive and alerted are set, which makes exit call police; heiststate
-        /// returns to 0 and ofped is set to fight its hated targets. ofped must already be
+        /// returns to 0 and guard is set to fight its hated targets. guard must already be
         /// assigned, or the Task access throws.
         /// </summary>
         private void alert()
@@ -1008,7 +1008,7 @@ namespace DepositBankHeists
             heiststate = 0;
 
             GTA.UI.Notify("Bank alerted.");
-            ofped.Task.FightAgainstHatedTargets(88889);
+            guard.Task.FightAgainstHatedTargets(88889);
             alarmmusic();
 
         }

@@ -89,7 +89,7 @@ namespace DepositBankHeists
         void onTick(object sender, EventArgs e)
         {
             Ped player = Game.Player.Character;
-            bool busy = heiststate == 1 || tl1i != -1 || dbai != -1 || simpleanim != -1;
+            bool busy = heiststate == 1 || trolleystage != -1 || drillstage != -1 || simpleanim != -1;
             if (mainstate == 0)
             {
                 clear();
@@ -163,7 +163,7 @@ namespace DepositBankHeists
                 {
                     // The cameras stand where spawnbank puts their blips; they matter only while the
                     // guard lives and nothing is alerted yet.
-                    if (!alerted && ofped.IsAlive)
+                    if (!alerted && guard.IsAlive)
                     {
                         cam1 = camcheck(cam1, cam1b, new Vector3(5315.504f, -5182.486f, 85.6961f));
                         cam2 = camcheck(cam2, cam2b, new Vector3(5292.9546f, -5178.317f, 85.6961f));
@@ -217,9 +217,9 @@ namespace DepositBankHeists
                             tablegrab(blp2, 3, bmodel);
                         }
                     }
-                    if (!busy && !depo1done && interact(depobocprop2.Position, "drill a deposit box"))
+                    if (!busy && !depo1done && interact(depositboxprop.Position, "drill a deposit box"))
                     {
-                        createdepositscene(depobocprop2, depoblip, "pattern_02", dindexlist.IndexOf(0));
+                        createdepositscene(depositboxprop, depoblip, "pattern_02", dindexlist.IndexOf(0));
                     }
                     if (!busy && !vdoorop && interact(termp.Position, "hack the vault terminal"))
                     {
@@ -236,7 +236,7 @@ namespace DepositBankHeists
                 {
                     trolleystep();
                 }
-                if (dbai != -1)
+                if (drillstage != -1)
                 {
                     drillstep();
                 }
@@ -294,7 +294,7 @@ namespace DepositBankHeists
 
 
 
-        int second2;
+        int drillseconds;
 
 
 
@@ -383,7 +383,7 @@ namespace DepositBankHeists
 
         string cayos2 = "fingerprint_hacking_minigame_fingerprints_01_slice_05";
         string cayos3 = "fingerprint_hacking_minigame_fingerprints_01_slice_01";
-        int dbai = -1;
+        int drillstage = -1;
 
         string cayos4 = "fingerprint_hacking_minigame_fingerprints_01_slice_03";
         string cayos5 = "fingerprint_hacking_minigame_fingerprints_01_slice_04";
@@ -395,7 +395,7 @@ namespace DepositBankHeists
         string cayos8 = "fingerprint_hacking_minigame_fingerprints_01_slice_06";
         int lindexnumber;
 
-        Ped ofped;
+        Ped guard;
 
         float outhed1;
         float outhed2;
@@ -403,7 +403,7 @@ namespace DepositBankHeists
 
         int savedheiststage;
 
-        int tl1i = -1;
+        int trolleystage = -1;
         int preloadcashtrollyp2;
         GTA.Math.Vector3 loottpos;
         string vaultcontstring;
@@ -503,7 +503,7 @@ namespace DepositBankHeists
 
         int pr2;
         Prop laptopprop;
-        Prop depobocprop2;
+        Prop depositboxprop;
 
 
         Blip cashtable1blip2;
@@ -755,7 +755,7 @@ namespace DepositBankHeists
         int playerentercashtrollyp2;
         float cashspeedfloat;
         int dindexphasenum;
-        int timerindexanim2;
+        int drillscene;
 
         Blip objblip;
         Blip cokeb;
