@@ -7,83 +7,83 @@ using GTA.Math;
 namespace DepositBankHeists {
 	public partial class DepositBankHeists : Script {
 		private void spawnbank(int ent) {
-			Function.Call(Hash.REQUEST_ANIM_DICT, new InputArgument[] { "mp_facial" });
-			Function.Call(Hash.REQUEST_ANIM_DICT, new InputArgument[] { "anim_heist@hs3f@ig10_lockbox_drill@pattern_02@lockbox_01@male@" });
-			Function.Call(Hash.REQUEST_ANIM_DICT, new InputArgument[] { "anim_heist@hs3f@ig10_lockbox_drill@pattern_02@lockbox_02@male@" });
-			Function.Call(Hash.REQUEST_ANIM_DICT, new InputArgument[] { "anim_heist@hs3f@ig10_lockbox_drill@pattern_02@lockbox_03@male@" });
-			Function.Call(Hash.REQUEST_ANIM_DICT, new InputArgument[] { "anim_heist@hs3f@ig10_lockbox_drill@pattern_02@lockbox_04@male@" });
-			Function.Call(Hash.REQUEST_IPL, new InputArgument[] { "plg_01" });
-			Function.Call(Hash.REQUEST_ANIM_DICT, new InputArgument[] { "anim@heists@ornate_bank@hack" });
+			Function.Call(Hash.REQUEST_ANIM_DICT, "mp_facial");
+			Function.Call(Hash.REQUEST_ANIM_DICT, "anim_heist@hs3f@ig10_lockbox_drill@pattern_02@lockbox_01@male@");
+			Function.Call(Hash.REQUEST_ANIM_DICT, "anim_heist@hs3f@ig10_lockbox_drill@pattern_02@lockbox_02@male@");
+			Function.Call(Hash.REQUEST_ANIM_DICT, "anim_heist@hs3f@ig10_lockbox_drill@pattern_02@lockbox_03@male@");
+			Function.Call(Hash.REQUEST_ANIM_DICT, "anim_heist@hs3f@ig10_lockbox_drill@pattern_02@lockbox_04@male@");
+			Function.Call(Hash.REQUEST_IPL, "plg_01");
+			Function.Call(Hash.REQUEST_ANIM_DICT, "anim@heists@ornate_bank@hack");
 			cashnuts = false;
-			Function.Call(Hash.REQUEST_IPL, new InputArgument[] { "prologue01" });
-			Function.Call(Hash.REQUEST_ANIM_DICT, new InputArgument[] { "anim@scripted@heist@ig1_table_grab@gold@male@" });
-			Function.Call(Hash.REQUEST_IPL, new InputArgument[] { "prologue01_lod" });
-			Function.Call(Hash.REQUEST_ANIM_DICT, new InputArgument[] { "anim@scripted@heist@ig1_table_grab@cash@male@" });
-			Function.Call(Hash.REQUEST_IPL, new InputArgument[] { "prologue01c" });
-			Function.Call(Hash.REQUEST_ANIM_DICT, new InputArgument[] { "anim@heists@ornate_bank@grab_cash" });
-			Function.Call(Hash.REQUEST_IPL, new InputArgument[] { "prologue01c_lod" });
-			Function.Call(Hash.REQUEST_ANIM_DICT, new InputArgument[] { "anim@scripted@player@freemode@tun_prep_grab_midd_ig3@male@" });
-			Function.Call(Hash.REQUEST_IPL, new InputArgument[] { "prologue01d" });
-			Function.Call(Hash.REQUEST_ANIM_DICT, new InputArgument[] { "anim@scripted@heist@ig13_jailor_key_turn@male@" });
-			Function.Call(Hash.REQUEST_IPL, new InputArgument[] { "prologue01d_lod" });
-			Function.Call(Hash.SET_TIMECYCLE_MODIFIER, new InputArgument[] { "int_Hospital_BlueB" });
-			Function.Call(Hash.REQUEST_IPL, new InputArgument[] { "prologue01f" });
-			Function.Call(Hash.REQUEST_IPL, new InputArgument[] { "prologue01f_lod" });
-			Function.Call(Hash.REQUEST_IPL, new InputArgument[] { "prologue01g" });
-			Function.Call(Hash.REQUEST_IPL, new InputArgument[] { "prologue01h" });
-			Function.Call(Hash.REQUEST_IPL, new InputArgument[] { "prologue01h_lod" });
-			Function.Call(Hash.REQUEST_IPL, new InputArgument[] { "prologue01i" });
-			Function.Call(Hash.REQUEST_IPL, new InputArgument[] { "prologue01i_lod" });
-			Function.Call(Hash.REQUEST_IPL, new InputArgument[] { "prologue01j" });
-			Function.Call(Hash.REQUEST_IPL, new InputArgument[] { "prologue01j_lod" });
-			Function.Call(Hash.REQUEST_IPL, new InputArgument[] { "prologue01k" });
-			Function.Call(Hash.REQUEST_IPL, new InputArgument[] { "prologue01k_lod" });
-			Function.Call(Hash.REQUEST_IPL, new InputArgument[] { "prologue01z" });
-			Function.Call(Hash.REQUEST_IPL, new InputArgument[] { "prologue01z_lod" });
-			Function.Call(Hash.REQUEST_IPL, new InputArgument[] { "plg_02" });
-			Function.Call(Hash.REQUEST_IPL, new InputArgument[] { "prologue02" });
-			Function.Call(Hash.REQUEST_IPL, new InputArgument[] { "prologue02_lod" });
-			Function.Call(Hash.REQUEST_IPL, new InputArgument[] { "plg_03" });
-			Function.Call(Hash.REQUEST_IPL, new InputArgument[] { "prologue03" });
-			Function.Call(Hash.REQUEST_IPL, new InputArgument[] { "prologue03_lod" });
-			Function.Call(Hash.REQUEST_IPL, new InputArgument[] { "prologue03b" });
-			Function.Call(Hash.REQUEST_IPL, new InputArgument[] { "prologue03b_lod" });
-			Function.Call(Hash.REQUEST_IPL, new InputArgument[] { "prologue03_grv_dug" });
-			Function.Call(Hash.REQUEST_IPL, new InputArgument[] { "prologue03_grv_dug_lod" });
-			Function.Call(Hash.REQUEST_IPL, new InputArgument[] { "prologue03b" });
-			Function.Call(Hash.REQUEST_IPL, new InputArgument[] { "prologue0_grv_torch" });
-			Function.Call(Hash.REQUEST_IPL, new InputArgument[] { "plg_04" });
-			Function.Call(Hash.REQUEST_IPL, new InputArgument[] { "prologue04" });
-			Function.Call(Hash.REQUEST_IPL, new InputArgument[] { "prologue04_lod" });
-			Function.Call(Hash.REQUEST_IPL, new InputArgument[] { "prologue04b" });
-			Function.Call(Hash.REQUEST_IPL, new InputArgument[] { "prologue04b_lod" });
-			Function.Call(Hash.REQUEST_IPL, new InputArgument[] { "prologue04_cover" });
-			Function.Call(Hash.REQUEST_IPL, new InputArgument[] { "des_potree_end" });
-			Function.Call(Hash.REQUEST_IPL, new InputArgument[] { "des_potree_start" });
-			Function.Call(Hash.REQUEST_IPL, new InputArgument[] { "des_potree_start_lod" });
-			Function.Call(Hash.REQUEST_IPL, new InputArgument[] { "plg_05" });
-			Function.Call(Hash.REQUEST_IPL, new InputArgument[] { "prologue05" });
-			Function.Call(Hash.REQUEST_IPL, new InputArgument[] { "prologue05_lod" });
-			Function.Call(Hash.REQUEST_IPL, new InputArgument[] { "prologue05b" });
-			Function.Call(Hash.REQUEST_IPL, new InputArgument[] { "prologue05b_lod" });
-			Function.Call(Hash.REQUEST_IPL, new InputArgument[] { "plg_06" });
-			Function.Call(Hash.REQUEST_IPL, new InputArgument[] { "prologue06" });
-			Function.Call(Hash.REQUEST_IPL, new InputArgument[] { "prologue06_lod" });
-			Function.Call(Hash.REQUEST_IPL, new InputArgument[] { "prologue06b" });
-			Function.Call(Hash.REQUEST_IPL, new InputArgument[] { "prologue06b_lod" });
-			Function.Call(Hash.REQUEST_IPL, new InputArgument[] { "prologue06_int" });
-			Function.Call(Hash.REQUEST_IPL, new InputArgument[] { "prologue06_int_lod" });
-			Function.Call(Hash.REQUEST_IPL, new InputArgument[] { "prologue06_pannel" });
-			Function.Call(Hash.REQUEST_IPL, new InputArgument[] { "prologue06_pannel_lod" });
-			Function.Call(Hash.REQUEST_IPL, new InputArgument[] { "prologue_m2_door" });
-			Function.Call(Hash.REQUEST_IPL, new InputArgument[] { "prologue_m2_door_lod" });
-			Function.Call(Hash.REQUEST_IPL, new InputArgument[] { "plg_occl_00" });
-			Function.Call(Hash.REQUEST_IPL, new InputArgument[] { "prologue_occl" });
-			Function.Call(Hash.REQUEST_IPL, new InputArgument[] { "plg_rd" });
-			Function.Call(Hash.REQUEST_IPL, new InputArgument[] { "prologuerd" });
-			Function.Call(Hash.REQUEST_IPL, new InputArgument[] { "prologuerdb" });
-			Function.Call(Hash.REQUEST_IPL, new InputArgument[] { "prologuerd_lod" });
-			Function.Call(Hash._SET_NORTH_YANKTON_MAP, new InputArgument[] { true });
+			Function.Call(Hash.REQUEST_IPL, "prologue01");
+			Function.Call(Hash.REQUEST_ANIM_DICT, "anim@scripted@heist@ig1_table_grab@gold@male@");
+			Function.Call(Hash.REQUEST_IPL, "prologue01_lod");
+			Function.Call(Hash.REQUEST_ANIM_DICT, "anim@scripted@heist@ig1_table_grab@cash@male@");
+			Function.Call(Hash.REQUEST_IPL, "prologue01c");
+			Function.Call(Hash.REQUEST_ANIM_DICT, "anim@heists@ornate_bank@grab_cash");
+			Function.Call(Hash.REQUEST_IPL, "prologue01c_lod");
+			Function.Call(Hash.REQUEST_ANIM_DICT, "anim@scripted@player@freemode@tun_prep_grab_midd_ig3@male@");
+			Function.Call(Hash.REQUEST_IPL, "prologue01d");
+			Function.Call(Hash.REQUEST_ANIM_DICT, "anim@scripted@heist@ig13_jailor_key_turn@male@");
+			Function.Call(Hash.REQUEST_IPL, "prologue01d_lod");
+			Function.Call(Hash.SET_TIMECYCLE_MODIFIER, "int_Hospital_BlueB");
+			Function.Call(Hash.REQUEST_IPL, "prologue01f");
+			Function.Call(Hash.REQUEST_IPL, "prologue01f_lod");
+			Function.Call(Hash.REQUEST_IPL, "prologue01g");
+			Function.Call(Hash.REQUEST_IPL, "prologue01h");
+			Function.Call(Hash.REQUEST_IPL, "prologue01h_lod");
+			Function.Call(Hash.REQUEST_IPL, "prologue01i");
+			Function.Call(Hash.REQUEST_IPL, "prologue01i_lod");
+			Function.Call(Hash.REQUEST_IPL, "prologue01j");
+			Function.Call(Hash.REQUEST_IPL, "prologue01j_lod");
+			Function.Call(Hash.REQUEST_IPL, "prologue01k");
+			Function.Call(Hash.REQUEST_IPL, "prologue01k_lod");
+			Function.Call(Hash.REQUEST_IPL, "prologue01z");
+			Function.Call(Hash.REQUEST_IPL, "prologue01z_lod");
+			Function.Call(Hash.REQUEST_IPL, "plg_02");
+			Function.Call(Hash.REQUEST_IPL, "prologue02");
+			Function.Call(Hash.REQUEST_IPL, "prologue02_lod");
+			Function.Call(Hash.REQUEST_IPL, "plg_03");
+			Function.Call(Hash.REQUEST_IPL, "prologue03");
+			Function.Call(Hash.REQUEST_IPL, "prologue03_lod");
+			Function.Call(Hash.REQUEST_IPL, "prologue03b");
+			Function.Call(Hash.REQUEST_IPL, "prologue03b_lod");
+			Function.Call(Hash.REQUEST_IPL, "prologue03_grv_dug");
+			Function.Call(Hash.REQUEST_IPL, "prologue03_grv_dug_lod");
+			Function.Call(Hash.REQUEST_IPL, "prologue03b");
+			Function.Call(Hash.REQUEST_IPL, "prologue0_grv_torch");
+			Function.Call(Hash.REQUEST_IPL, "plg_04");
+			Function.Call(Hash.REQUEST_IPL, "prologue04");
+			Function.Call(Hash.REQUEST_IPL, "prologue04_lod");
+			Function.Call(Hash.REQUEST_IPL, "prologue04b");
+			Function.Call(Hash.REQUEST_IPL, "prologue04b_lod");
+			Function.Call(Hash.REQUEST_IPL, "prologue04_cover");
+			Function.Call(Hash.REQUEST_IPL, "des_potree_end");
+			Function.Call(Hash.REQUEST_IPL, "des_potree_start");
+			Function.Call(Hash.REQUEST_IPL, "des_potree_start_lod");
+			Function.Call(Hash.REQUEST_IPL, "plg_05");
+			Function.Call(Hash.REQUEST_IPL, "prologue05");
+			Function.Call(Hash.REQUEST_IPL, "prologue05_lod");
+			Function.Call(Hash.REQUEST_IPL, "prologue05b");
+			Function.Call(Hash.REQUEST_IPL, "prologue05b_lod");
+			Function.Call(Hash.REQUEST_IPL, "plg_06");
+			Function.Call(Hash.REQUEST_IPL, "prologue06");
+			Function.Call(Hash.REQUEST_IPL, "prologue06_lod");
+			Function.Call(Hash.REQUEST_IPL, "prologue06b");
+			Function.Call(Hash.REQUEST_IPL, "prologue06b_lod");
+			Function.Call(Hash.REQUEST_IPL, "prologue06_int");
+			Function.Call(Hash.REQUEST_IPL, "prologue06_int_lod");
+			Function.Call(Hash.REQUEST_IPL, "prologue06_pannel");
+			Function.Call(Hash.REQUEST_IPL, "prologue06_pannel_lod");
+			Function.Call(Hash.REQUEST_IPL, "prologue_m2_door");
+			Function.Call(Hash.REQUEST_IPL, "prologue_m2_door_lod");
+			Function.Call(Hash.REQUEST_IPL, "plg_occl_00");
+			Function.Call(Hash.REQUEST_IPL, "prologue_occl");
+			Function.Call(Hash.REQUEST_IPL, "plg_rd");
+			Function.Call(Hash.REQUEST_IPL, "prologuerd");
+			Function.Call(Hash.REQUEST_IPL, "prologuerdb");
+			Function.Call(Hash.REQUEST_IPL, "prologuerd_lod");
+			Function.Call(Hash._SET_NORTH_YANKTON_MAP, true);
 			spawnproptolistrdr("ba_prop_battle_secpanel", new Vector3(5296.7173f, -5190.832f, 83.6761f), new Vector3(0f, 0f, -90f), true, true, proplist, 0);
 			termp = temproprdr;
 			spawnproptolistrdr("m24_1_prop_m24_1_carrier_station_gate", new Vector3(5315.1016f, -5178.648f, 82.5299f), new Vector3(0f, 0f, 0f), true, true, proplist, 0);
@@ -194,7 +194,7 @@ namespace DepositBankHeists {
 			spawnproptolistrdr("ch_prop_ch_sec_cabinet_02a", new Vector3(5320.178f, -5207.757f, 84.7186f), new Vector3(0f, 0f, 90f), true, true, proplist, 0);
 			spawnproptolistrdr("ch_prop_ch_sec_cabinet_02a", new Vector3(5320.178f, -5208.756f, 84.7186f), new Vector3(0f, 0f, 90f), true, true, proplist, 0);
 			spawnproptolistrdr("ch_prop_ch_sec_cabinet_02a", new Vector3(5319.1357f, -5205.75f, 84.9186f), new Vector3(0f, 0f, 142.0233f), true, true, proplist, 0);
-			while (!Function.Call<bool>(Hash.DOES_ENTITY_EXIST, new InputArgument[] { temproprdr })) {
+			while (!Function.Call<bool>(Hash.DOES_ENTITY_EXIST, temproprdr)) {
 				Wait(0);
 			}
 			Wait(10);
@@ -323,7 +323,7 @@ namespace DepositBankHeists {
 					sidemodel = "h4_prop_h4_gold_stack_01a";
 				}
 				if (MyIni.Read("Side Random", "Settings") == "True") {
-					int l = Function.Call<int>(Hash.GET_RANDOM_INT_IN_RANGE, new InputArgument[] { 0, 6 });
+					int l = Function.Call<int>(Hash.GET_RANDOM_INT_IN_RANGE, 0, 6);
 					if (l < 5) {
 						sidemodel = "h4_prop_h4_cash_stack_01a";
 					} else {
@@ -337,7 +337,7 @@ namespace DepositBankHeists {
 					bmodel = "h4_prop_h4_gold_stack_01a";
 				}
 				if (MyIni.Read("Back Random", "Settings") == "True") {
-					int q = Function.Call<int>(Hash.GET_RANDOM_INT_IN_RANGE, new InputArgument[] { 0, 8 });
+					int q = Function.Call<int>(Hash.GET_RANDOM_INT_IN_RANGE, 0, 8);
 					if (q < 5) {
 						bmodel = "h4_prop_h4_cash_stack_01a";
 					} else {
@@ -345,32 +345,32 @@ namespace DepositBankHeists {
 					}
 				}
 				if (MyIni.Read("Spawn Civilians", "Settings") == "True") {
-					int t = Function.Call<int>(Hash.GET_RANDOM_INT_IN_RANGE, new InputArgument[] { 0, 6 });
+					int t = Function.Call<int>(Hash.GET_RANDOM_INT_IN_RANGE, 0, 6);
 					if (t > 2) {
 						randomizemodeltype(false);
 						spawnpedtolist(tmh, new Vector3(5314.14f, -5213.13f, 83.52f), 344f, true, false, WeaponHash.Unarmed, false);
 						tped.Task.UseMobilePhone(-1);
 						blockflee();
 					}
-					t = Function.Call<int>(Hash.GET_RANDOM_INT_IN_RANGE, new InputArgument[] { 0, 6 });
+					t = Function.Call<int>(Hash.GET_RANDOM_INT_IN_RANGE, 0, 6);
 					if (t > 2) {
 						randomizemodeltype(false);
 						spawnpedtolist(tmh, new Vector3(5315.19f, -5211.86f, 83.52f), 108f, true, false, WeaponHash.Unarmed, false);
 						tped.Task.UseMobilePhone(-1);
 						blockflee();
 					}
-					t = Function.Call<int>(Hash.GET_RANDOM_INT_IN_RANGE, new InputArgument[] { 0, 3 });
+					t = Function.Call<int>(Hash.GET_RANDOM_INT_IN_RANGE, 0, 3);
 					if (t > 1) {
 						randomizemodeltype(false);
 						spawnpedtolist(tmh, new Vector3(5313.42f, -5210.51f, 83.52f), 0.72f, true, false, WeaponHash.Unarmed, false);
-						t = Function.Call<int>(Hash.GET_RANDOM_INT_IN_RANGE, new InputArgument[] { 0, 3 });
+						t = Function.Call<int>(Hash.GET_RANDOM_INT_IN_RANGE, 0, 3);
 						if (t > 1) {
 							randomizemodeltype(false);
 							spawnpedtolist(tmh, new Vector3(5311.27f, -5212.03f, 83.52f), 338f, true, false, WeaponHash.Unarmed, false);
 							blockflee();
 						}
 					}
-					t = Function.Call<int>(Hash.GET_RANDOM_INT_IN_RANGE, new InputArgument[] { 0, 3 });
+					t = Function.Call<int>(Hash.GET_RANDOM_INT_IN_RANGE, 0, 3);
 					if (t > 1) {
 						randomizemodeltype(false);
 						spawnpedtolist(tmh, new Vector3(5315.952f, -5213.438f, 83.52f), 359f, true, false, WeaponHash.Unarmed, false);
@@ -466,7 +466,7 @@ namespace DepositBankHeists {
 			spawnproptolistrdr("v_ilev_bk_gate2", new Vector3(5315.888f, -5178.647f, 82.468506f), new Vector3(0f, 0f, 0f), g3f, true, proplist, 0);
 			g3 = temproprdr;
 			foreach (Prop p in proplist) {
-				if (Function.Call<bool>(Hash.DOES_ENTITY_EXIST, new InputArgument[] { p })) {
+				if (Function.Call<bool>(Hash.DOES_ENTITY_EXIST, p)) {
 					p.Detach();
 				}
 			}
