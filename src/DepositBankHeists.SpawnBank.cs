@@ -260,7 +260,7 @@ namespace DepositBankHeists {
 				spawnpedtolist("s_m_m_security_01", new Vector3(5301.5f, -5175.62f, 83.52f), 355f, false, true, WeaponHash.Pistol, true);
 				guard = tped;
 				randomizemodeltype(true);
-				spawnpedtolist(tmh, new Vector3(5313.75f, -5207.29f, 83.52f), 179f, false, false, WeaponHash.Unarmed, false);
+				spawnpedtolist(pedmodel, new Vector3(5313.75f, -5207.29f, 83.52f), 179f, false, false, WeaponHash.Unarmed, false);
 				blockflee();
 				tellerped = tped;
 				lindexphaselist2.Clear();
@@ -348,32 +348,32 @@ namespace DepositBankHeists {
 					int t = Function.Call<int>(Hash.GET_RANDOM_INT_IN_RANGE, 0, 6);
 					if (t > 2) {
 						randomizemodeltype(false);
-						spawnpedtolist(tmh, new Vector3(5314.14f, -5213.13f, 83.52f), 344f, true, false, WeaponHash.Unarmed, false);
+						spawnpedtolist(pedmodel, new Vector3(5314.14f, -5213.13f, 83.52f), 344f, true, false, WeaponHash.Unarmed, false);
 						tped.Task.UseMobilePhone(-1);
 						blockflee();
 					}
 					t = Function.Call<int>(Hash.GET_RANDOM_INT_IN_RANGE, 0, 6);
 					if (t > 2) {
 						randomizemodeltype(false);
-						spawnpedtolist(tmh, new Vector3(5315.19f, -5211.86f, 83.52f), 108f, true, false, WeaponHash.Unarmed, false);
+						spawnpedtolist(pedmodel, new Vector3(5315.19f, -5211.86f, 83.52f), 108f, true, false, WeaponHash.Unarmed, false);
 						tped.Task.UseMobilePhone(-1);
 						blockflee();
 					}
 					t = Function.Call<int>(Hash.GET_RANDOM_INT_IN_RANGE, 0, 3);
 					if (t > 1) {
 						randomizemodeltype(false);
-						spawnpedtolist(tmh, new Vector3(5313.42f, -5210.51f, 83.52f), 0.72f, true, false, WeaponHash.Unarmed, false);
+						spawnpedtolist(pedmodel, new Vector3(5313.42f, -5210.51f, 83.52f), 0.72f, true, false, WeaponHash.Unarmed, false);
 						t = Function.Call<int>(Hash.GET_RANDOM_INT_IN_RANGE, 0, 3);
 						if (t > 1) {
 							randomizemodeltype(false);
-							spawnpedtolist(tmh, new Vector3(5311.27f, -5212.03f, 83.52f), 338f, true, false, WeaponHash.Unarmed, false);
+							spawnpedtolist(pedmodel, new Vector3(5311.27f, -5212.03f, 83.52f), 338f, true, false, WeaponHash.Unarmed, false);
 							blockflee();
 						}
 					}
 					t = Function.Call<int>(Hash.GET_RANDOM_INT_IN_RANGE, 0, 3);
 					if (t > 1) {
 						randomizemodeltype(false);
-						spawnpedtolist(tmh, new Vector3(5315.952f, -5213.438f, 83.52f), 359f, true, false, WeaponHash.Unarmed, false);
+						spawnpedtolist(pedmodel, new Vector3(5315.952f, -5213.438f, 83.52f), 359f, true, false, WeaponHash.Unarmed, false);
 						tped.Task.UseMobilePhone(-1);
 						blockflee();
 					}

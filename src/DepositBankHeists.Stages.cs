@@ -406,9 +406,9 @@ namespace DepositBankHeists
             }
         }
         /// <summary>
-        /// Picks a ped model name into tmh for a later spawn to read; the teller branch always
+        /// Picks a ped model name into pedmodel for a later spawn to read; the teller branch always
         /// yields the business model, the other draws a customer model from a random index. A value
-        /// matching no case leaves tmh as it was.
+        /// matching no case leaves pedmodel as it was.
         /// </summary>
         private void randomizemodeltype(bool teller)
         {
@@ -417,16 +417,16 @@ namespace DepositBankHeists
                 switch (Function.Call<Int32>(Hash.GET_RANDOM_INT_IN_RANGE, 0, 3))
                 {
                     case 0:
-                        tmh = "a_m_y_business_02";
+                        pedmodel = "a_m_y_business_02";
                         break;
                     case 1:
-                        tmh = "a_m_y_business_02";
+                        pedmodel = "a_m_y_business_02";
                         break;
                     case 2:
-                        tmh = "a_m_y_business_02";
+                        pedmodel = "a_m_y_business_02";
                         break;
                     case 3:
-                        tmh = "a_m_y_business_02";
+                        pedmodel = "a_m_y_business_02";
                         break;
                 }
 
@@ -434,35 +434,35 @@ namespace DepositBankHeists
 
             else
             {
-                // Example: a roll of 4 puts "a_m_m_indian_01" in tmh.
+                // Example: a roll of 4 puts "a_m_m_indian_01" in pedmodel.
                 switch (Function.Call<Int32>(Hash.GET_RANDOM_INT_IN_RANGE, 0, 9))
                 {
                     case 0:
-                        tmh = "a_f_y_vinewood_01";
+                        pedmodel = "a_f_y_vinewood_01";
                         break;
                     case 1:
-                        tmh = "a_f_y_vinewood_03";
+                        pedmodel = "a_f_y_vinewood_03";
                         break;
                     case 2:
-                        tmh = "a_m_m_soucent_02";
+                        pedmodel = "a_m_m_soucent_02";
                         break;
                     case 3:
-                        tmh = "a_f_y_vinewood_04";
+                        pedmodel = "a_f_y_vinewood_04";
                         break;
                     case 4:
-                        tmh = "a_m_m_indian_01";
+                        pedmodel = "a_m_m_indian_01";
                         break;
                     case 5:
-                        tmh = "a_m_m_bevhills_01";
+                        pedmodel = "a_m_m_bevhills_01";
                         break;
                     case 6:
-                        tmh = "a_m_m_bevhills_02";
+                        pedmodel = "a_m_m_bevhills_02";
                         break;
                     case 7:
-                        tmh = "a_m_m_eastsa_02";
+                        pedmodel = "a_m_m_eastsa_02";
                         break;
                     case 8:
-                        tmh = "a_m_y_genstreet_01";
+                        pedmodel = "a_m_y_genstreet_01";
                         break;
                     default:
                         break;
@@ -489,25 +489,25 @@ namespace DepositBankHeists
             trolleystage = 20;
         }
         /// <summary>
-        /// Moves the player out of the bank: e 0 places them at frnt facing outhed1, e 1 at bck
+        /// Moves the player out of the bank: door 0 places them at frnt facing outhed1, door 1 at bck
         /// facing outhed2, and any other value leaves the position unchanged. The screen fades out
         /// before the move and back in after cleanup, so the teleport and map swap happen unseen.
         /// The Wait calls block the calling script for at least 2 s.
         /// </summary>
-        private void exit(int e)
+        private void exit(int door)
         {
             fade(false, 1000);
             // Waiting the full fade length makes sure the screen is black before the player is
             // moved.
             Wait(1000);
             wnt = -1;
-            if (e == 0)
+            if (door == 0)
             {
                 GTA.Game.Player.Character.Position = frnt;
                 GTA.Game.Player.Character.Heading = outhed1;
 
             }
-            if (e == 1)
+            if (door == 1)
             {
                 GTA.Game.Player.Character.Position = bck;
                 GTA.Game.Player.Character.Heading = outhed2;

@@ -763,7 +763,7 @@ namespace DepositBankHeists
         bool enw;
         int wept;
         bool cam8;
-        string tmh;
+        string pedmodel;
         Prop coke;
         Prop cash;
         Prop crate;
